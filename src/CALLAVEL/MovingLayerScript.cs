@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace CALLAVEL
+{
+    public class MovingLayerScript : IntroLayerScript
+    {
+        public MovingLayerScript() : base(AppLifecycleState.DETECTING_SURFACE)
+        {
+        }
+
+        public void ButtonReadyClicked(BaseEventData baseEventData)
+        {
+            ChangeAppLifecycleState();
+        }
+    }
+}
