@@ -39,7 +39,7 @@ public class ARSwitchManager : ToolboxRegistrable
     {
         ARCoreContainer.SetActive(true);
 
-        this.GetRegistrable(out objectRegistryManager);
+        this.GetRegistrable(ref objectRegistryManager);
     }
 
     // Update is called once per frame

@@ -13,7 +13,7 @@ public class GenerateImageAnchorFreeRivers : ToolboxRegistrable
 
     void Start()
     {
-        this.GetRegistrable(out arSwitchManager);
+        this.GetRegistrable(ref arSwitchManager);
 
         // These are static session events. OnDestroy removes the same handlers so they do not call
         // into a destroyed component.

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using DG.Tweening;
 using Lean.Touch;
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Routes Lean Touch events to dragging, turning and scaling the registered main object, and to
@@ -86,7 +84,7 @@ public class InputManager : ToolboxRegistrable
         // OnGesture instead.
         if (LeanTouch.Fingers.Count == 1 && finger.Index == 0)
         {
-            if (appManager.currentStateIndex == (int)State.Experience && arSwitchManager.hasDetectedPlane)
+            if (appManager.currentStateIndex == (int)GameStates.Customizing && arSwitchManager.hasDetectedPlane)
             {
                 HandlePositioningStart(finger);
             }
@@ -103,7 +101,7 @@ public class InputManager : ToolboxRegistrable
 
         if (LeanTouch.Fingers.Count == 1 && finger.Index == 0)
         {
-            if (appManager.currentStateIndex == (int)State.Experience && arSwitchManager.hasDetectedPlane)
+            if (appManager.currentStateIndex == (int)GameStates.Customizing && arSwitchManager.hasDetectedPlane)
             {
                 HandlePositioning(finger);
             }
@@ -151,7 +149,7 @@ public class InputManager : ToolboxRegistrable
         }
         // Rotation and scale are applied together every gesture frame; a still pinch gives a twist
         // of 0 and a scale ratio near 1.
-        if (appManager.currentStateIndex == (int)State.Experience && arSwitchManager.hasDetectedPlane)
+        if (appManager.currentStateIndex == (int)GameStates.Customizing && arSwitchManager.hasDetectedPlane)
         {
             HandleRotation(fingers);
             HandleScale(fingers);

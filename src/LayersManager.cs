@@ -63,10 +63,10 @@ public class LayersManager : ToolboxRegistrable
     // Use this for initialization
     void Start ()
     {
-        this.GetRegistrable(out uiManager);
-        this.GetRegistrable(out arSwitchManager);
-        this.GetRegistrable(out mainState);
-        this.GetRegistrable(out objectRegistryManager);
+        this.GetRegistrable(ref uiManager);
+        this.GetRegistrable(ref arSwitchManager);
+        this.GetRegistrable(ref mainState);
+        this.GetRegistrable(ref objectRegistryManager);
         // Each registration of a main object resets the view to layer 0. The listener is removed
         // again in OnDestroy.
         objectRegistryManager.registeredObject.AddListener(InitializeLayers);

@@ -1,4 +1,3 @@
-using AOT;
 
 /// <summary>
 /// Both methods have empty bodies, so calls return without effect.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DigitalRuby.SimpleLUT;
 using GoogleARCore.Examples.HelloAR;
 
 namespace GoogleARCore {
