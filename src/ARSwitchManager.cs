@@ -40,6 +40,12 @@ public class ARSwitchManager : ToolboxRegistrable
         ARCoreContainer.SetActive(true);
 
         this.GetRegistrable(ref objectRegistryManager);
+        UnityARSessionNativeInterface.ARAnchorAddedEvent += ARAnchorAdded;
+    }
+
+    void OnDestroy()
+    {
+        UnityARSessionNativeInterface.ARAnchorAddedEvent -= ARAnchorAdded;
     }
 
     // Update is called once per frame

@@ -61,7 +61,7 @@ public class UIManager : ToolboxRegistrable {
 
    [SerializeField] GameObject layerIntroContainer;
     [SerializeField] Text layerIntroText;
-    string[] layerIntroTexts;
+    [SerializeField] string[] layerIntroTexts;
     bool isLayerIntroTransitioning;
     bool isLayerIntroOpen;
 
@@ -414,7 +414,6 @@ public class UIManager : ToolboxRegistrable {
             yield return new WaitForSeconds (transitionDuration);
         }
 
-        // layerIntroTexts is never assigned in this class, so it must be set before this runs.
         if (layerIntroTexts[layerIndex] != null) {
             layerIntroText.text = layerIntroTexts[layerIndex];
             layerIntroText.GetComponent<LocalizedText>().key = layerIntroTexts[layerIndex];

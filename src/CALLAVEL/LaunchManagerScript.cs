@@ -49,14 +49,15 @@ namespace CALLAVEL
             GlobalLayerScript.inGameLayerScript.Hide();
 
             // The editor and Android test mode use the editor camera instead of AR.
+            GameObject arRoot = GameObject.Find("AR Root");
             if (Application.platform == RuntimePlatform.OSXEditor || GlobalVariables.WE_ARE_TESTING_ANDROID)
             {
-                GameObject.Find("AR Root").SetActive(false);
+                arRoot.SetActive(false);
                 GameObject.Find("EditorCamera").SetActive(true);
             }
             else
             {
-                GameObject.Find("AR Root").SetActive(true);
+                arRoot.SetActive(true);
                 GameObject.Find("EditorCamera").SetActive(false);
 
                 // Clip planes are set only on the AR camera.
@@ -66,8 +67,8 @@ namespace CALLAVEL
 
             // Toggling ARController off and on runs its OnDisable and OnEnable again after the
             // camera swap.
-            GameObject.Find("AR Root").GetComponent<ARController>().enabled = false;
-            GameObject.Find("AR Root").GetComponent<ARController>().enabled = true;
+            arRoot.GetComponent<ARController>().enabled = false;
+            arRoot.GetComponent<ARController>().enabled = true;
         }
 
         /// <summary>

@@ -61,6 +61,9 @@ namespace CALLAVEL
         public void FinishStep()
         {
             IsDone = true;
+            ScoreScript scoreScript = GameObject.Find("StoryLayer").GetComponent<StoryLayerScript>().inGameLayerScript.scoreScript;
+            scoreScript.StoryStepsDictionary[storyStep] = true;
+            scoreScript.UpdateScore();
         }
         public void NextStep()
         {

@@ -12,6 +12,10 @@ namespace CALLAVEL
     {
         public LoadingScript loadingLayerScript;
         public AboutLayerScript aboutLayerScript;
+        public CameraLayerScript cameraLayerScript;
+        public SurfaceLayerScript surfaceLayerScript;
+        public DistanceLayerScript distanceLayerScript;
+        public MovingLayerScript movingLayerScript;
         public LookingForSurfaceLayerScript lookingForSurfaceLayerScript;
         public PositioningLayerScript positioningLayerScript;
         public HamburguerLayerScript hamburguerLayerScript;
@@ -24,7 +28,7 @@ namespace CALLAVEL
         public MainObjectScript mainObjectScript;
 
         /// <summary>
-        /// Only these five layers are hidden on a state change. The hamburger, collection and menu
+        /// Only these nine layers are hidden on a state change. The hamburger, collection and menu
         /// layers are handled separately.
         /// </summary>
         private List<MonoBehaviour> lifecycleLayers;
@@ -38,6 +42,10 @@ namespace CALLAVEL
             lifecycleLayers = new List<MonoBehaviour>();
             lifecycleLayers.Add(loadingLayerScript);
             lifecycleLayers.Add(aboutLayerScript);
+            lifecycleLayers.Add(cameraLayerScript);
+            lifecycleLayers.Add(surfaceLayerScript);
+            lifecycleLayers.Add(distanceLayerScript);
+            lifecycleLayers.Add(movingLayerScript);
             lifecycleLayers.Add(lookingForSurfaceLayerScript);
             lifecycleLayers.Add(positioningLayerScript);
             lifecycleLayers.Add(storyLayerScript);
@@ -68,6 +76,18 @@ namespace CALLAVEL
                     break;
                 case AppLifecycleState.ABOUT:
                     ShowAboutLayer();
+                    break;
+                case AppLifecycleState.CAMERA_INFO:
+                    cameraLayerScript.Show();
+                    break;
+                case AppLifecycleState.SURFACE_INFO:
+                    surfaceLayerScript.Show();
+                    break;
+                case AppLifecycleState.DISTANCE_INFO:
+                    distanceLayerScript.Show();
+                    break;
+                case AppLifecycleState.MOVING_INFO:
+                    movingLayerScript.Show();
                     break;
                 case AppLifecycleState.DETECTING_SURFACE:
                     ShowDetectingSurfaceLayer();

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityARInterface;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.XR.iOS;
+
+/// <summary>
+/// The start: builds the scenes the code names, runs the frame loop and turns typed commands into
+/// what the device and the user would do.
+/// </summary>
+public static class Program
+{
+    const float Dt = 1f / 30f;
+    static readonly HashSet<string> images = new HashSet<string>();
+
+    /// <summary>Names the user layers and registers the two scene builders.</summary>
+    public static void RegisterScenes()
+    {
+        EngineHost.SetUserLayer(8, "PlaneCollider");
+        EngineHost.SetUserLayer(9, "MainObjectCollider");
+        EngineHost.SetUserLayer(10, "ARPlane");
+        EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
+        EngineHost.RegisterScene("MainPosterScene", PosterScene.Build);
+    }
+
+    public static void Main(string[] args)
+    {
+        RegisterScenes();
+        EngineHost.SetPlatform(Enum.Parse<RuntimePlatform>(args.Length > 1 ? args[1] : "IPhonePlayer"));
+        var size = args.Skip(2).SelectMany(a => a.Split('x')).Select(int.Parse).ToArray();
+        EngineHost.SetScreen(size.Length > 1 ? size[0] : 1125, size.Length > 1 ? size[1] : 2436);
+        EngineHost.LoadScene(args.Length > 0 ? args[0] : "Welcome");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0 || w[0].StartsWith("#"))
+            {
+                continue;
+            }
+            if (w[0] == "quit")
+            {
+                break;
+            }
+            try
+            {
+                Run(w);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                Console.WriteLine("error: bad command: " + line);
+            }
+        }
+        EngineHost.Quit();
+    }
+
+    static void Run(string[] w)
+    {
+        float[] n = w.Skip(1).Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : float.NaN).ToArray();
+        if (w[0] != "image" && n.Any(float.IsNaN) && w[0] != "key" && w[0] != "press" && w[0] != "show")
+        {
+            throw new FormatException();
+        }
+        switch (w[0])
+        {
+            case "wait":
+                EngineHost.Run(n[0], Dt);
+                break;
+            case "tap":
+                Drag(n[0], n[1], n[0], n[1], Dt);
+                break;
+            case "hold":
+                Drag(n[0], n[1], n[0], n[1], n[2]);
+                break;
+            case "drag":
+                Drag(n[0], n[1], n[2], n[3], n[4]);
+                break;
+            case "pinch":
+                Pinch(new Vector2(n[0], n[1]), n[2], n[3], n[4], n[5]);
+                break;
+            case "key":
+                EngineHost.PressKey(Enum.Parse<KeyCode>(w[1]));
+                EngineHost.Step(Dt);
+                break;
+            case "press":
+                Press(string.Join(" ", w.Skip(1)));
+                break;
+            case "camera":
+                var cam = Camera.main.transform;
+                cam.position = new Vector3(n[0], n[1], n[2]);
+                cam.rotation = Quaternion.Euler(n[4], n[3], 0f);
+                break;
+            case "surface":
+                var at = new Vector3(n[0], n[1], n[2]);
+                ARInterface.AddPlane(new BoundedPlane { id = "plane" + at, center = at, extents = new Vector2(1f, 1f) });
+                UnityARSessionNativeInterface.RaiseAnchorAdded(new ARPlaneAnchor { identifier = "plane" + at, transform = Matrix4x4.TRS(at, Quaternion.identity, Vector3.one), alignment = ARPlaneAnchorAlignment.ARPlaneAnchorAlignmentHorizontal });
+                break;
+            case "image":
+                var anchor = new ARImageAnchor { identifier = w[1], referenceImageName = w[1], transform = Matrix4x4.TRS(new Vector3(n[1], n[2], n[3]), Quaternion.identity, Vector3.one) };
+                if (images.Add(w[1]))
+                {
+                    UnityARSessionNativeInterface.RaiseImageAnchorAdded(anchor);
+                }
+                else
+                {
+                    UnityARSessionNativeInterface.RaiseImageAnchorUpdated(anchor);
+                }
+                break;
+            case "show":
+                Show(string.Join(" ", w.Skip(1)));
+                break;
+            default:
+                Console.WriteLine("error: unknown command: " + w[0]);
+                break;
+        }
+    }
+
+    /// <summary>One finger (the mouse, and Input's first touch) from one point to another.</summary>
+    static void Drag(float x1, float y1, float x2, float y2, float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds / Dt));
+        var last = new Vector2(x1, y1);
+        for (int i = 0; i <= frames; i++)
+        {
+            var p = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), (float)i / frames);
+            EngineHost.SetMouse(p, true);
+            EngineHost.Step(Dt);
+            last = p;
+        }
+        EngineHost.SetMouse(last, false);
+        EngineHost.Step(Dt);
+    }
+
+    /// <summary>Two touches around a centre, their distance going from one value to another while turning.</summary>
+    static void Pinch(Vector2 c, float from, float to, float degrees, float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds / Dt));
+        Vector2[] last = null;
+        for (int i = 0; i <= frames + 1; i++)
+        {
+            float t = Math.Min(1f, (float)i / frames);
+            float a = degrees * t * Mathf.Deg2Rad, d = (from + (to - from) * t) / 2f;
+            var off = new Vector2(Mathf.Cos(a) * d, Mathf.Sin(a) * d);
+            var p = new[] { c - off, c + off };
+            var phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
+            EngineHost.SetTouches(Enumerable.Range(0, 2).Select(k => new Touch { fingerId = k, position = p[k], deltaPosition = last == null ? Vector2.zero : p[k] - last[k], phase = phase }).ToArray());
+            EngineHost.Step(Dt);
+            last = p;
+        }
+        EngineHost.SetTouches();
+        EngineHost.Step(Dt);
+    }
+
+    static void Press(string path)
+    {
+        var go = Find(path);
+        if (go == null)
+        {
+            return;
+        }
+        if (go.GetComponent<Button>() != null)
+        {
+            go.GetComponent<Button>().onClick.Invoke();
+        }
+        else if (go.GetComponent<Toggle>() != null)
+        {
+            go.GetComponent<Toggle>().isOn = !go.GetComponent<Toggle>().isOn;
+        }
+        else
+        {
+            Console.WriteLine("error: no button or toggle at " + path);
+        }
+    }
+
+    static void Show(string path)
+    {
+        var go = Find(path);
+        if (go == null)
+        {
+            return;
+        }
+        var t = go.transform;
+        string text = go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<TextMesh>() != null ? go.GetComponent<TextMesh>().text : null;
+        Console.WriteLine(path + ": " + (go.activeInHierarchy ? "active" : go.activeSelf ? "inactive (parent)" : "inactive")
+            + (text != null ? " text=\"" + text + "\"" : "") + " position=" + t.position + " rotation=" + t.eulerAngles + " scale=" + t.localScale);
+    }
+
+    /// <summary>
+    /// The object at "a/b/c" from an active root object, inactive children included; failing that,
+    /// the first object whose path ends with it (active ones first).
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.root).Distinct().SelectMany(Tree).OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).ToList();
+        var found = (all.FirstOrDefault(t => PathOf(t) == path) ?? all.FirstOrDefault(t => PathOf(t).EndsWith("/" + path)))?.gameObject;
+        if (found == null)
+        {
+            Console.WriteLine("error: no object at " + path);
+        }
+        return found;
+    }
+
+    static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Tree(t.GetChild(i))));
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+}

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour.
+using System.Collections;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A part of a GameObject; lookups go through its object.
+    /// </summary>
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform { get { return gameObject.transform; } }
+
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+
+        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
+
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            gameObject.SendMessage(methodName, value, options);
+        }
+    }
+
+    /// <summary>
+    /// A component that can be enabled; the engine sends it its messages (Awake, Start, Update...).
+    /// </summary>
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true, awoken, live, started, startQueued;
+
+        /// <summary>Enabling or disabling sends OnEnable or OnDisable when the object is active.</summary>
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (value != enabledField)
+                {
+                    enabledField = value;
+                    EngineHost.Refresh(this);
+                }
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
+    }
+
+    /// <summary>
+    /// Base of the scripts; runs coroutines.
+    /// </summary>
+    public class MonoBehaviour : Behaviour
+    {
+        /// <summary>Runs the routine to its first yield now, then each frame as its yields allow.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
+
+        public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(c => c.owner == this && c.routine == routine); }
+
+        public void StopCoroutine(Coroutine routine) { Coroutine.Stop(c => c.owner == this && c == routine); }
+
+        public void StopAllCoroutines() { Coroutine.Stop(c => c.owner == this); }
+    }
+}

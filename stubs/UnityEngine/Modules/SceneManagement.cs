@@ -1,0 +1,116 @@
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement): scenes built by host-registered builders, and AsyncOperation.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>A scene load in progress: progress holds at 0.9 while allowSceneActivation is false.</summary>
+    public class AsyncOperation
+    {
+        internal string scene;
+        internal SceneManagement.LoadSceneMode mode;
+        public bool allowSceneActivation { get; set; } = true;
+        public float progress { get; internal set; }
+        public bool isDone { get; internal set; }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    /// <summary>How a scene is loaded.</summary>
+    public enum LoadSceneMode { Single, Additive }
+
+    /// <summary>Loads scenes by name: a Single load, at the end of the frame, destroys every object not kept by DontDestroyOnLoad and runs the scene's builder.</summary>
+    public static class SceneManager
+    {
+        internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
+        static AsyncOperation pending;
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Load(sceneName, mode, true); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            AsyncOperation op = Load(sceneName, mode, false);
+            if (op != null)
+            {
+                loading.Add(op);
+            }
+            return op;
+        }
+
+        static AsyncOperation Load(string name, LoadSceneMode mode, bool now)
+        {
+            if (!builders.ContainsKey(name))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                return null;
+            }
+            var op = new AsyncOperation { scene = name, mode = mode };
+            if (now)
+            {
+                Activate(op);
+            }
+            return op;
+        }
+
+        static void Activate(AsyncOperation op)
+        {
+            op.progress = 0.9f;
+            if (op.mode == LoadSceneMode.Additive)
+            {
+                Build(op);
+            }
+            else
+            {
+                pending = op;
+            }
+        }
+
+        static void Build(AsyncOperation op)
+        {
+            builders[op.scene]();
+            op.progress = 1f;
+            op.isDone = true;
+        }
+
+        /// <summary>Frame start: async loads reach 0.9, and are activated once allowSceneActivation is true.</summary>
+        internal static void FrameStarting()
+        {
+            foreach (AsyncOperation op in loading.ToList())
+            {
+                if (op.progress < 0.9f)
+                {
+                    op.progress = 0.9f;
+                }
+                else if (op.allowSceneActivation)
+                {
+                    loading.Remove(op);
+                    Activate(op);
+                }
+            }
+        }
+
+        /// <summary>Frame end (or the host's load): the old scene's objects are destroyed, then the pending scene is built.</summary>
+        internal static void Switch()
+        {
+            if (pending != null)
+            {
+                AsyncOperation op = pending;
+                pending = null;
+                foreach (GameObject g in EngineHost.GameObjects.Where(g => g.transform.parent == null && !g.keepOnLoad))
+                {
+                    EngineHost.DestroyNow(g);
+                }
+                Build(op);
+            }
+        }
+
+        internal static void Clear()
+        {
+            loading.Clear();
+            pending = null;
+        }
+    }
+}
