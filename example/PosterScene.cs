@@ -59,9 +59,9 @@ public static class PosterScene
 
         // AR device containers, anchors and the two main objects (floor and poster).
         GameObject ar = G("AR");
-        GameObject arCore = G("ARCore", ar, false);
-        A<UnityARCameraManagerFreeRivers>(G("ARKit", ar, false));
-        F(arSwitch, "ARKitContainer", ar.transform.Find("ARKit").gameObject, "ARCoreContainer", arCore, "AREditorContainer", G("AREditor", ar, false));
+        GameObject arKit = G("ARKit", ar, false), arCore = G("ARCore", ar, false);
+        A<UnityARCameraManagerFreeRivers>(arKit);
+        F(arSwitch, "ARKitContainer", arKit, "ARCoreContainer", arCore, "AREditorContainer", G("AREditor", ar, false));
         GameObject planeObject = MainObject(ar, "MainObjectAnchor", false);
         GameObject imageObject = MainObject(ar, "MainObjectImageAnchor", true);
         F(arSwitch, "arMainObjectAnchor", planeObject.transform.parent.gameObject, "arMainObjectImageAnchor", imageObject.transform.parent.gameObject);
@@ -69,7 +69,7 @@ public static class PosterScene
         Interactive(content, "Dam", new Vector3(-0.3f, 0.1f, 0), false, ui, 0);
         Interactive(content, "Fish", new Vector3(0.3f, 0.1f, 0), true, ui, 1);
         GameObject animations = G("Animations", content);
-        A<Animator>(animations).clips.Add(new AnimationClip("RiverFlow", 6f));
+        Clip(animations, "RiverFlow", 6);
 
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
@@ -90,13 +90,9 @@ public static class PosterScene
         G("Logo", introPanel);
         GameObject scanningPanel = P(canvas, "ScanningPanel");
         GameObject hints = G("Hints", scanningPanel);
-        Animator hintAnim = A<Animator>(hints);
-        hintAnim.clips.Add(new AnimationClip("StartHints", 12f));
-        GameObject hintsX = G("HintsIphoneX", scanningPanel, false);
-        Animator hintAnimX = A<Animator>(hintsX);
-        hintAnimX.clips.Add(new AnimationClip("StartHints", 12f));
         GameObject[] hintObjects = { G("HintMove", hints), G("HintSurface", hints), G("HintPoster", hints) };
-        F(scanning, "arCoreController", A<ARCoreMainController>(arCore), "particleObjects", particleObjects, "hints", hintObjects, "hintAnim", hintAnim, "hintAnimeIphoneX", hintAnimX);
+        F(scanning, "arCoreController", A<ARCoreMainController>(arCore), "particleObjects", particleObjects, "hints", hintObjects,
+            "hintAnim", Clip(hints, "StartHints", 12), "hintAnimeIphoneX", Clip(G("HintsIphoneX", scanningPanel, false), "StartHints", 12));
 
         GameObject positioningPanel = P(canvas, "PositioningPanel");
         B(positioningPanel, "DoneButton", positioning.DonePositioning);
@@ -133,11 +129,7 @@ public static class PosterScene
         {
             layerToggles[i] = Tg(layersPanel, "LayerToggle" + i);
         }
-        Group(layerToggles);
-        foreach (Toggle toggle in layerToggles)
-        {
-            toggle.onValueChanged.AddListener(layers.CheckLayers);
-        }
+        Group(layerToggles, (toggle, on) => layers.CheckLayers(on));
         B(layersPanel, "ClearLayersButton", layers.ClearAllLayers);
         B(layersPanel, "CloseButton", main.CloseLayersButton);
 
@@ -157,12 +149,7 @@ public static class PosterScene
                 A<ToggleIndexIndicator>(modelToggles[i].gameObject, "index", i);
                 B(buttonPanels[i], "IntroButton", () => ui.ShowLayerIntro(index));
             }
-            Group(modelToggles);
-            foreach (Toggle toggle in modelToggles)
-            {
-                Toggle self = toggle;
-                toggle.onValueChanged.AddListener(on => ui.TouchedModelToggle(self));
-            }
+            Group(modelToggles, (toggle, on) => ui.TouchedModelToggle(toggle));
             F(layers, "layers" + mode, layerPanels, "layers" + mode + "Buttons", buttonPanels, "layers" + mode + "Toggles", modelToggles,
                 "hiddenLayer" + mode, P(container, "HiddenLayer"), "layerContainer" + mode, container);
         }
@@ -290,8 +277,11 @@ public static class PosterScene
         return A<Text>(go);
     }
 
-    /// <summary>Lets at most one of the toggles be on, as a ToggleGroup that allows all off.</summary>
-    static void Group(Toggle[] toggles)
+    /// <summary>
+    /// Lets at most one of the toggles be on, as a ToggleGroup that allows all off (the others switch off
+    /// first), then wires each toggle's change to the handler.
+    /// </summary>
+    static void Group(Toggle[] toggles, Action<Toggle, bool> handler)
     {
         foreach (Toggle toggle in toggles)
         {
@@ -306,7 +296,16 @@ public static class PosterScene
                     }
                 }
             });
+            toggle.onValueChanged.AddListener(on => handler(self, on));
         }
+    }
+
+    /// <summary>An animator with one blank clip.</summary>
+    static Animator Clip(GameObject go, string clip, float length)
+    {
+        Animator animator = A<Animator>(go);
+        animator.clips.Add(new AnimationClip(clip, length));
+        return animator;
     }
 
     /// <summary>Adds a component (the engine fills its serialized defaults) and sets the given fields.</summary>

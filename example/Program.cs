@@ -21,7 +21,6 @@ public static class Program
     {
         EngineHost.SetUserLayer(8, "PlaneCollider");
         EngineHost.SetUserLayer(9, "MainObjectCollider");
-        EngineHost.SetUserLayer(10, "ARPlane");
         EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
         EngineHost.RegisterScene("MainPosterScene", PosterScene.Build);
     }
@@ -53,33 +52,34 @@ public static class Program
             {
                 Console.WriteLine("error: bad command: " + line);
             }
+            catch (Exception e)
+            {
+                // As in the engine, an exception from a handler is printed and the app goes on.
+                Console.WriteLine(e);
+            }
         }
         EngineHost.Quit();
     }
 
     static void Run(string[] w)
     {
-        float[] n = w.Skip(1).Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : float.NaN).ToArray();
-        if (w[0] != "image" && n.Any(float.IsNaN) && w[0] != "key" && w[0] != "press" && w[0] != "show")
-        {
-            throw new FormatException();
-        }
+        float N(int i) => float.Parse(w[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture);
         switch (w[0])
         {
             case "wait":
-                EngineHost.Run(n[0], Dt);
+                EngineHost.Run(N(0), Dt);
                 break;
             case "tap":
-                Drag(n[0], n[1], n[0], n[1], Dt);
+                Drag(N(0), N(1), N(0), N(1), Dt);
                 break;
             case "hold":
-                Drag(n[0], n[1], n[0], n[1], n[2]);
+                Drag(N(0), N(1), N(0), N(1), N(2));
                 break;
             case "drag":
-                Drag(n[0], n[1], n[2], n[3], n[4]);
+                Drag(N(0), N(1), N(2), N(3), N(4));
                 break;
             case "pinch":
-                Pinch(new Vector2(n[0], n[1]), n[2], n[3], n[4], n[5]);
+                Pinch(new Vector2(N(0), N(1)), N(2), N(3), N(4), N(5));
                 break;
             case "key":
                 EngineHost.PressKey(Enum.Parse<KeyCode>(w[1]));
@@ -90,16 +90,16 @@ public static class Program
                 break;
             case "camera":
                 var cam = Camera.main.transform;
-                cam.position = new Vector3(n[0], n[1], n[2]);
-                cam.rotation = Quaternion.Euler(n[4], n[3], 0f);
+                cam.position = new Vector3(N(0), N(1), N(2));
+                cam.rotation = Quaternion.Euler(N(4), N(3), 0f);
                 break;
             case "surface":
-                var at = new Vector3(n[0], n[1], n[2]);
+                var at = new Vector3(N(0), N(1), N(2));
                 ARInterface.AddPlane(new BoundedPlane { id = "plane" + at, center = at, extents = new Vector2(1f, 1f) });
                 UnityARSessionNativeInterface.RaiseAnchorAdded(new ARPlaneAnchor { identifier = "plane" + at, transform = Matrix4x4.TRS(at, Quaternion.identity, Vector3.one), alignment = ARPlaneAnchorAlignment.ARPlaneAnchorAlignmentHorizontal });
                 break;
             case "image":
-                var anchor = new ARImageAnchor { identifier = w[1], referenceImageName = w[1], transform = Matrix4x4.TRS(new Vector3(n[1], n[2], n[3]), Quaternion.identity, Vector3.one) };
+                var anchor = new ARImageAnchor { identifier = w[1], referenceImageName = w[1], transform = Matrix4x4.TRS(new Vector3(N(1), N(2), N(3)), Quaternion.identity, Vector3.one) };
                 if (images.Add(w[1]))
                 {
                     UnityARSessionNativeInterface.RaiseImageAnchorAdded(anchor);
@@ -161,7 +161,11 @@ public static class Program
         {
             return;
         }
-        if (go.GetComponent<Button>() != null)
+        if (!go.activeInHierarchy)
+        {
+            Console.WriteLine("error: " + path + " is not shown");
+        }
+        else if (go.GetComponent<Button>() != null)
         {
             go.GetComponent<Button>().onClick.Invoke();
         }
