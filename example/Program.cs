@@ -193,21 +193,19 @@ public static class Program
     }
 
     /// <summary>
-    /// The object at "a/b/c" from an active root object, inactive children included; failing that,
-    /// the first object whose path ends with it (active ones first).
+    /// The object at the path "a/b/c" from a root object, inactive ones included; failing that, the
+    /// first object whose path ends with it (active ones first, then those under an active root).
     /// </summary>
     public static GameObject Find(string path)
     {
-        var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.root).Distinct().SelectMany(Tree).OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).ToList();
-        var found = (all.FirstOrDefault(t => PathOf(t) == path) ?? all.FirstOrDefault(t => PathOf(t).EndsWith("/" + path)))?.gameObject;
+        var all = EngineHost.GameObjects.OrderBy(g => g.activeInHierarchy ? 0 : g.transform.root.gameObject.activeSelf ? 1 : 2).ToList();
+        var found = all.FirstOrDefault(g => PathOf(g.transform) == path) ?? all.FirstOrDefault(g => PathOf(g.transform).EndsWith("/" + path));
         if (found == null)
         {
             Console.WriteLine("error: no object at " + path);
         }
         return found;
     }
-
-    static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Tree(t.GetChild(i))));
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 }

@@ -66,8 +66,7 @@ public class UIManager : ToolboxRegistrable {
     bool isLayerIntroOpen;
 
     /// <summary>
-    /// The iOS player never picks a menu, so ShowMenu and HideMenu need menuToUse to be set on
-    /// other platforms.
+    /// The menu for the platform: large in the editor, small on Android, x on the iOS player.
     /// </summary>
     [SerializeField] GameObject largeMenu, smallMenu, xMenu;
     GameObject menuToUse;
@@ -557,6 +556,7 @@ public class UIManager : ToolboxRegistrable {
                 menuToUse = smallMenu;
                 break;
             case RuntimePlatform.IPhonePlayer:
+                menuToUse = xMenu;
                 break;
             default:
                 menuToUse = largeMenu;
