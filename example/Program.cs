@@ -61,7 +61,7 @@ public static class Program
         EngineHost.Quit();
     }
 
-    static void Run(string[] w)
+    public static void Run(string[] w)
     {
         float N(int i) => float.Parse(w[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture);
         switch (w[0])

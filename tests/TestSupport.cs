@@ -38,6 +38,32 @@ public abstract class EngineTest : IDisposable
         EngineHost.Run(seconds);
     }
 
+    /// <summary>Runs the start's commands (wait, tap, drag, pinch, key, press, camera, surface, image).</summary>
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Run(command.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+    }
+
+    protected static GameObject Find(string path)
+    {
+        return Program.Find(path);
+    }
+
+    protected static string Text(string path)
+    {
+        return Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    /// <summary>The story scene from its launch to the first screen of the story.</summary>
+    protected static void ReachStory()
+    {
+        EngineHost.LoadScene("Welcome");
+        Do("wait 1", "press LoadingLayer/ButtonGetIt", "surface 0 0 0", "wait 3", "press PositioningLayer/ButtonOk", "wait 1");
+    }
+
     protected static T Add<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
