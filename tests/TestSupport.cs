@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty world with the scenes registered, the preferences cleared and
-/// the log captured.
+/// Each test starts from an empty world with the scenes registered, the preferences and the story's
+/// flags cleared and the log captured.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -23,6 +23,8 @@ public abstract class EngineTest : IDisposable
         EngineHost.SetPlatform(RuntimePlatform.IPhonePlayer);
         EngineHost.SetLanguage(SystemLanguage.English);
         PlayerPrefs.DeleteAll();
+        CALLAVEL.GlobalVariables.IS_DEMO = false;
+        CALLAVEL.GlobalVariables.HAS_FINISHED_CANOE = false;
         Console.SetOut(log);
     }
 
