@@ -1,0 +1,548 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.XR.iOS;
+using Xunit;
+
+/// <summary>
+/// Jobs 15 to 22: the poster scene ("MainPosterScene") driven as the device and the user would.
+/// </summary>
+public class PosterTests : EngineTest
+{
+    const float Dt = 1f / 30f;
+    static readonly Vector3 Floor = new Vector3(0, 0, 1);
+
+    static AppManager App => UnityEngine.Object.FindObjectOfType<AppManager>();
+    static UIManager UI => UnityEngine.Object.FindObjectOfType<UIManager>();
+    static GameObject Go(string path) => Program.Find(path);
+    static T Get<T>(string path) where T : Component => Go(path).GetComponent<T>();
+    static Transform MainObject => Go("AR/MainObjectAnchor/MainObject").transform;
+    static bool Shown(string path) => Get<CanvasGroup>(path).alpha == 1 && Get<CanvasGroup>(path).interactable;
+    static bool Hidden(string path) => Get<CanvasGroup>(path).alpha == 0 && !Get<CanvasGroup>(path).interactable;
+    static Vector2 Screen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
+
+    void Load()
+    {
+        EngineHost.LoadScene("MainPosterScene");
+        Camera.main.transform.position = new Vector3(0, 1, 0);
+        Camera.main.transform.rotation = Quaternion.Euler(45, 0, 0);
+        Wait(0.1f);
+    }
+
+    static void Surface(Vector3 at, bool horizontal = true)
+    {
+        UnityARSessionNativeInterface.RaiseAnchorAdded(new ARPlaneAnchor { identifier = "plane" + at, transform = Matrix4x4.TRS(at, Quaternion.identity, Vector3.one),
+            alignment = horizontal ? ARPlaneAnchorAlignment.ARPlaneAnchorAlignmentHorizontal : ARPlaneAnchorAlignment.ARPlaneAnchorAlignmentVertical });
+    }
+
+    static void Image(string name, Vector3 at, bool added = true)
+    {
+        ARImageAnchor anchor = new ARImageAnchor { identifier = name, referenceImageName = name, transform = Matrix4x4.TRS(at, Quaternion.Euler(0, 90, 0), Vector3.one) };
+        if (added)
+        {
+            UnityARSessionNativeInterface.RaiseImageAnchorAdded(anchor);
+        }
+        else
+        {
+            UnityARSessionNativeInterface.RaiseImageAnchorUpdated(anchor);
+        }
+    }
+
+    static void Press(string path)
+    {
+        GameObject go = Go(path);
+        Assert.True(go.activeInHierarchy, path + " is not shown");
+        if (go.GetComponent<Button>() != null)
+        {
+            go.GetComponent<Button>().onClick.Invoke();
+        }
+        else
+        {
+            go.GetComponent<Toggle>().isOn = !go.GetComponent<Toggle>().isOn;
+        }
+    }
+
+    static void Key(KeyCode key)
+    {
+        EngineHost.PressKey(key);
+        EngineHost.Step(Dt);
+    }
+
+    static void Drag(Vector2 from, Vector2 to, int frames = 10)
+    {
+        for (int i = 0; i <= frames; i++)
+        {
+            EngineHost.SetMouse(Vector2.Lerp(from, to, (float)i / frames), true);
+            EngineHost.Step(Dt);
+        }
+        EngineHost.SetMouse(to, false);
+        EngineHost.Step(Dt);
+    }
+
+    static void Tap(Vector2 at) => Drag(at, at, 1);
+
+    static void Pinch(Vector2 c, float from, float to, float degrees, int frames = 10)
+    {
+        Vector2[] last = null;
+        for (int i = 0; i <= frames + 1; i++)
+        {
+            float t = Math.Min(1f, (float)i / frames), a = degrees * t * Mathf.Deg2Rad, d = (from + (to - from) * t) / 2f;
+            Vector2 off = new Vector2(Mathf.Cos(a) * d, Mathf.Sin(a) * d);
+            Vector2[] p = { c - off, c + off };
+            TouchPhase phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
+            EngineHost.SetTouches(Enumerable.Range(0, 2).Select(k => new Touch { fingerId = k, position = p[k], deltaPosition = last == null ? Vector2.zero : p[k] - last[k], phase = phase }).ToArray());
+            EngineHost.Step(Dt);
+            last = p;
+        }
+        EngineHost.SetTouches();
+        EngineHost.Step(Dt);
+    }
+
+    void Place(bool tutorialSeen = true)
+    {
+        if (tutorialSeen)
+        {
+            PlayerPrefs.SetInt("HasPlayedTutorial", 100);
+        }
+        Load();
+        Wait(4.5f);
+        Surface(Floor);
+        Wait(1.5f);
+    }
+
+    void EnterCustomizing(bool tutorialSeen = true)
+    {
+        Place(tutorialSeen);
+        Press("PositioningPanel/DoneButton");
+        Wait(2.5f);
+        Assert.Equal((int)GameStates.Customizing, App.currentStateIndex);
+    }
+
+    // Job tests, 15 to 22.
+
+    [Fact]
+    public void AppStatesRunFromIntroThroughTutorialToMain()
+    {
+        Load();
+        Assert.Equal((int)GameStates.Intro, App.currentStateIndex);
+        Assert.True(Shown("Canvas/IntroPanel"));
+        Wait(3.8f);
+        Assert.Equal((int)GameStates.Intro, App.currentStateIndex);
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
+        Assert.True(Shown("Canvas/ScanningPanel") && Hidden("Canvas/IntroPanel"));
+        Assert.True(Go("Particles/ParticlesNear").activeSelf);
+
+        Surface(Floor);
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
+        Assert.True(Shown("Canvas/PositioningPanel"));
+        Assert.False(Go("Particles/ParticlesNear").activeSelf);
+
+        Press("PositioningPanel/DoneButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Tutorial, App.currentStateIndex);
+        Assert.True(Shown("TutorialPanel/Tutorial1") && Hidden("TutorialPanel/Tutorial2"));
+        Press("Tutorial1/NextButton");
+        Wait(1f);
+        Assert.True(Shown("TutorialPanel/Tutorial2") && Hidden("TutorialPanel/Tutorial1"));
+        Press("Tutorial2/DoneButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Customizing, App.currentStateIndex);
+        Assert.True(Shown("Canvas/SquaresPanel") && Hidden("Canvas/TutorialPanel"));
+    }
+
+    [Fact]
+    public void PlaneAnchorPlacesTheMainObjectOnTheSurface()
+    {
+        Load();
+        Wait(4.5f);
+        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Surface(new Vector3(0.5f, -0.2f, 2));
+        Assert.True(Go("AR/MainObjectAnchor").activeSelf);
+        Assert.Equal(new Vector3(0.5f, -0.2f, 2), MainObject.position);
+        Assert.Same(MainObject.GetComponent<ARMainObject>(), UnityEngine.Object.FindObjectOfType<ObjectRegistryManager>().arMainObject);
+        Assert.True(Go("Canvas/SquaresPanel/RepositionButton").activeSelf);
+    }
+
+    [Fact]
+    public void TouchDragsTwistsAndPinchesTheMainObject()
+    {
+        EnterCustomizing();
+        Drag(Screen(Floor), Screen(new Vector3(0.3f, 0, 1.2f)));
+        Assert.True(Vector3.Distance(new Vector3(0.3f, 0, 1.2f), MainObject.position) < 0.01f, MainObject.position.ToString());
+
+        Pinch(Screen(MainObject.position), 300, 390, 90);
+        Assert.InRange(MainObject.localScale.x, 1.29f, 1.31f);
+        Assert.InRange(MainObject.eulerAngles.y, 269f, 271f);
+        Assert.Equal(0, MainObject.eulerAngles.x, 2);
+    }
+
+    [Fact]
+    public void InteractiveObjectsGrowInAndAnswerTapsProximityAndScreen()
+    {
+        Load();
+        Wait(4.5f);
+        Surface(Floor);
+        Transform fish = Go("Content/Fish").transform;
+        Wait(1f);
+        Assert.InRange(fish.localScale.x, 0.3f, 0.7f);
+        Wait(1.2f);
+        Assert.Equal(Vector3.one, fish.localScale);
+
+        Tap(Screen(fish.position));
+        Wait(1.5f);
+        Assert.Contains("ON CLICK OUT OF PROXIMITY", log.ToString());
+        Assert.Equal("Fish", Get<Text>("InfoWindow/Title").text);
+        Assert.NotNull(Go("Content/Models/fish(Clone)"));
+
+        Tap(Screen(fish.position));
+        Tap(Screen(fish.position));
+        Wait(1f);
+        Assert.Null(Go("Content/Models").transform.Cast<Transform>().FirstOrDefault());
+        Assert.True(Hidden("Canvas/InfoWindow"));
+
+        Camera.main.transform.position = fish.position + new Vector3(0, 0.1f, -0.2f);
+        Wait(0.1f);
+        Assert.True(Go("Fish/Label").activeSelf);
+        Camera.main.transform.position = new Vector3(0, 1, 0);
+        Camera.main.transform.rotation = Quaternion.Euler(-80, 0, 0);
+        Wait(0.1f);
+        Assert.False(Go("Fish/Label").activeSelf);
+        Assert.Contains("ON OUT SCREEN", log.ToString());
+    }
+
+    [Fact]
+    public void PanelsShowLayerTitlesInfoAndLayerIntro()
+    {
+        EnterCustomizing();
+        Assert.Equal("Fragmented river", Get<Text>("SquaresPanel/LayerTitle").text);
+        Assert.True(Shown("Canvas/InfoWindow"));
+        Assert.Equal("Dam", Get<Text>("InfoWindow/Title").text);
+        Assert.StartsWith("Dams", Get<Text>("Viewport/Text").text);
+
+        Press("SquaresPanel/NextLayerButton");
+        Wait(1.2f);
+        Assert.Equal("Free-flowing river", Get<Text>("SquaresPanel/LayerTitle").text);
+        Assert.True(Shown("LayersPlane/Layer1") && Hidden("LayersPlane/Layer0"));
+        Assert.Equal("Fish", Get<Text>("InfoWindow/Title").text);
+
+        Press("Layer1Buttons/IntroButton");
+        Wait(1f);
+        Assert.StartsWith("Free-flowing rivers are full of life", Get<Text>("LayerIntro/Text").text);
+        Assert.True(Shown("Canvas/InfoWindow"));
+        Press("InfoWindow/CloseIntroButton");
+        Press("InfoWindow/CloseButton");
+        Wait(0.6f);
+        Assert.True(Hidden("Canvas/InfoWindow"));
+        Assert.False(Get<Toggle>("LayersPlane/Layer1Buttons/ModelToggle").isOn);
+    }
+
+    [Fact]
+    public void ModelsSwapWithScaleTweensFromKeypadAndClear()
+    {
+        EnterCustomizing();
+        Transform parent = Go("Content/Models").transform;
+        Assert.Equal("dam(Clone)", parent.GetChild(0).name);
+
+        Key(KeyCode.Keypad2);
+        Wait(0.4f);
+        Assert.InRange(parent.GetChild(0).localScale.x, 0.01f, 0.99f);
+        Wait(0.35f);
+        Transform windmill = parent.Cast<Transform>().Single();
+        Assert.Equal("windmill(Clone)", windmill.name);
+        Assert.NotEqual(Vector3.one, windmill.localScale);
+        Wait(0.5f);
+        Assert.Equal(Vector3.one, windmill.localScale);
+
+        Press("SquaresPanel/ClearButton");
+        Wait(0.7f);
+        Assert.Equal(0, parent.childCount);
+        Assert.True(Hidden("Canvas/InfoWindow"));
+    }
+
+    [Fact]
+    public void LayerTogglesShowLayersModelTogglesAndHiddenLayer()
+    {
+        EnterCustomizing();
+        Assert.True(Shown("Canvas/LayersPlane") && Shown("LayersPlane/Layer0") && Shown("LayersPlane/Layer0Buttons"));
+        Assert.True(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
+
+        Press("SquaresPanel/LayersButton");
+        Press("LayersPanel/LayerToggle2");
+        Wait(0.6f);
+        Assert.True(Shown("LayersPlane/Layer2") && Shown("LayersPlane/Layer2Buttons") && Hidden("LayersPlane/Layer0"));
+        Assert.True(Get<Toggle>("LayersPlane/Layer2Buttons/ModelToggle").isOn);
+        Assert.False(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
+
+        Press("SquaresPanel/HiddenLayerToggle");
+        Wait(0.6f);
+        Assert.True(Shown("LayersPlane/HiddenLayer"));
+        Press("SquaresPanel/LayersButton");
+        Press("LayersPanel/ClearLayersButton");
+        Wait(0.6f);
+        Assert.True(Hidden("LayersPlane/HiddenLayer") && Hidden("LayersPlane/Layer2") && Shown("Canvas/SquaresPanel") && Hidden("Canvas/LayersPanel"));
+        Assert.Equal(-1, UnityEngine.Object.FindObjectOfType<LayersManager>().currentLayerIndex);
+    }
+
+    [Fact]
+    public void MainObjectGrowsShowsItsIndicatorWhilePositioningAndShrinksAway()
+    {
+        Load();
+        Wait(4.5f);
+        Surface(Floor);
+        Assert.Equal(Vector3.zero, MainObject.localScale);
+        Assert.True(Go("MainObject/FloorIndicator").activeSelf);
+        Wait(0.9f);
+        Assert.Equal(Vector3.one, MainObject.localScale);
+
+        Press("SquaresPanel/HideObjectButton");
+        Assert.False(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.True(MainObject.GetComponent<ARMainObject>().isDonePositioning);
+        Wait(0.65f);
+        Assert.InRange(MainObject.localScale.x, 0.01f, 0.99f);
+        Wait(0.3f);
+        Assert.False(MainObject.gameObject.activeSelf);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<ObjectRegistryManager>().arMainObject);
+    }
+
+    // InputManager: the drag only in the main state and clamped around the placement; the pinch scale clamped.
+
+    [Fact]
+    public void DragMovesOnlyInTheMainStateAndIsClampedAroundThePlacement()
+    {
+        Place();
+        Drag(Screen(Floor), Screen(new Vector3(0.3f, 0, 1.2f)));
+        Assert.Equal(Floor, MainObject.position);
+
+        Press("PositioningPanel/DoneButton");
+        Wait(2.5f);
+        Drag(Screen(Floor), Screen(new Vector3(8, 0, 20)));
+        Assert.True(Vector3.Distance(new Vector3(5, 0, 6), MainObject.position) < 0.01f, MainObject.position.ToString());
+    }
+
+    [Fact]
+    public void PinchScaleStaysBetweenItsLimits()
+    {
+        EnterCustomizing();
+        Pinch(Screen(Floor), 200, 1000, 0);
+        Assert.Equal(Vector3.one * 1.5f, MainObject.localScale);
+        Pinch(Screen(Floor), 1000, 100, 0);
+        Assert.Equal(Vector3.one * 0.8f, MainObject.localScale);
+    }
+
+    // LayersManager: modelToShow picks each layer's model toggle; GoToLayer keeps the layers panel open once.
+
+    [Fact]
+    public void ModelToShowPicksTheLayersModelToggle()
+    {
+        Load();
+        typeof(LayersManager).GetField("modelToShow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(UnityEngine.Object.FindObjectOfType<LayersManager>(), new[] { 2, 0, 1 });
+        Wait(4.5f);
+        Surface(Floor);
+        Wait(1.5f);
+        Assert.True(Get<Toggle>("LayersPlane/Layer2Buttons/ModelToggle").isOn);
+        Assert.False(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
+        Assert.Equal("windmill(Clone)", Go("Content/Models").transform.GetChild(0).name);
+        Assert.Equal("Wind turbine", Get<Text>("InfoWindow/Title").text);
+    }
+
+    [Fact]
+    public void GoToLayerKeepsTheLayersPanelOpenButChoosingALayerClosesIt()
+    {
+        EnterCustomizing();
+        Press("SquaresPanel/LayersButton");
+        Wait(0.6f);
+        Assert.True(Shown("Canvas/LayersPanel") && Hidden("Canvas/SquaresPanel"));
+        Press("SquaresPanel/NextLayerButton");
+        Wait(0.6f);
+        Assert.True(Get<Toggle>("LayersPanel/LayerToggle1").isOn);
+        Assert.True(Shown("Canvas/LayersPanel") && Hidden("Canvas/SquaresPanel"));
+
+        Press("LayersPanel/LayerToggle2");
+        Wait(0.6f);
+        Assert.True(Hidden("Canvas/LayersPanel") && Shown("Canvas/SquaresPanel"));
+    }
+
+    // UIManager: the layer buttons wrap around and wait for a change to end; a newer panel request replaces a waiting one.
+
+    [Fact]
+    public void LayerButtonsWrapAroundAndIgnorePressesDuringAChange()
+    {
+        EnterCustomizing();
+        LayersManager layers = UnityEngine.Object.FindObjectOfType<LayersManager>();
+        Press("SquaresPanel/PreviousLayerButton");
+        Assert.Equal(2, layers.currentLayerIndex);
+        Assert.Equal("Reconnected river", Get<Text>("SquaresPanel/LayerTitle").text);
+        Press("SquaresPanel/NextLayerButton");
+        Wait(1f);
+        Assert.Equal(2, layers.currentLayerIndex);
+        Wait(0.2f);
+        Press("SquaresPanel/NextLayerButton");
+        Assert.Equal(0, layers.currentLayerIndex);
+    }
+
+    [Fact]
+    public void NewerPanelRequestReplacesTheWaitingOne()
+    {
+        Load();
+        UI.GoToPanel(1);
+        UI.GoToPanel(2);
+        UI.GoToPanel(3);
+        float most = 0;
+        for (int i = 0; i < 75; i++)
+        {
+            EngineHost.Step(Dt);
+            most = Math.Max(most, Get<CanvasGroup>("Canvas/PositioningPanel").alpha);
+        }
+        Assert.Equal(0, most);
+        Assert.True(Shown("Canvas/TutorialPanel") && Hidden("Canvas/IntroPanel"));
+    }
+
+    // The anchors: only the poster image, only the first detection, only horizontal planes.
+
+    [Fact]
+    public void ImageAnchorIgnoresOtherImagesThenPlacesFollowsAndHidesReposition()
+    {
+        Load();
+        Wait(4.5f);
+        Transform anchor = Go("AR/MainObjectImageAnchor").transform;
+        Image("OtherPoster", new Vector3(1, 0, 1));
+        Assert.False(anchor.gameObject.activeSelf);
+        Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
+
+        Image(PosterScene.PosterImage, new Vector3(0, 0.2f, 1.5f));
+        Assert.True(anchor.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 0.2f, 1.5f), anchor.position);
+        Assert.Equal(90, anchor.eulerAngles.y, 3);
+        Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
+        Assert.False(Go("SquaresPanel/RepositionButton").activeSelf || Go("SquaresPanel/RepositionSeparator").activeSelf || Go("SquaresPanel/ScaleButton").activeSelf);
+
+        Image(PosterScene.PosterImage, new Vector3(0.1f, 0.2f, 1.4f), false);
+        Image("OtherPoster", new Vector3(1, 0, 1), false);
+        Assert.Equal(new Vector3(0.1f, 0.2f, 1.4f), anchor.position);
+        Surface(Floor);
+        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Wait(1.5f);
+        Assert.Equal("dam(Clone)", anchor.Find("MainObject/Models").GetChild(0).name);
+        Pinch(Screen(anchor.position), 200, 400, 45);
+        Assert.Equal(Vector3.one, anchor.Find("MainObject").localScale);
+    }
+
+    [Fact]
+    public void PlaneAnchorTakesOnlyTheFirstHorizontalPlaneAndNoImageAfter()
+    {
+        Load();
+        Wait(4.5f);
+        Surface(new Vector3(0, 1, 3), false);
+        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Surface(Floor);
+        Surface(new Vector3(1, 0, 2));
+        Image(PosterScene.PosterImage, new Vector3(0, 0.2f, 1.5f));
+        Assert.Equal(Floor, MainObject.position);
+        Assert.False(Go("AR/MainObjectImageAnchor").activeSelf);
+        Assert.True(Go("SquaresPanel/RepositionButton").activeSelf);
+    }
+
+    // AppManager's states: the tutorial once per install, F finishing a scan only after a detection, repositioning back to main.
+
+    [Fact]
+    public void TutorialIsShownOncePerInstall()
+    {
+        Place(false);
+        Press("PositioningPanel/DoneButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Tutorial, App.currentStateIndex);
+        Assert.Equal(100, PlayerPrefs.GetInt("HasPlayedTutorial"));
+
+        EnterCustomizing(false);
+        Assert.True(Hidden("Canvas/TutorialPanel") && Hidden("TutorialPanel/Tutorial1"));
+    }
+
+    [Fact]
+    public void FKeyFinishesScanningOnlyOnceSomethingWasDetected()
+    {
+        Load();
+        Wait(4.5f);
+        Key(KeyCode.F);
+        Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
+
+        Load();
+        Surface(Floor);
+        Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
+        Wait(4.5f);
+        Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
+        Key(KeyCode.F);
+        Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
+    }
+
+    [Fact]
+    public void RepositioningHidesTheLayersAndReturnsToMain()
+    {
+        EnterCustomizing();
+        PlayerPrefs.DeleteAll();
+        Press("SquaresPanel/RepositionButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
+        Assert.True(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.True(Hidden("Canvas/LayersPlane"));
+        Assert.False(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
+
+        Press("PositioningPanel/DoneButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Customizing, App.currentStateIndex);
+        Assert.False(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.True(Shown("Canvas/LayersPlane"));
+    }
+
+    // The menu for the platform, its links and the way back; the real-size and animation toggles.
+
+    [Theory]
+    [InlineData(RuntimePlatform.IPhonePlayer, "XMenu")]
+    [InlineData(RuntimePlatform.Android, "SmallMenu")]
+    [InlineData(RuntimePlatform.OSXEditor, "LargeMenu")]
+    public void MenuIsTheOneForThePlatform(RuntimePlatform platform, string menu)
+    {
+        EngineHost.SetPlatform(platform);
+        Load();
+        Press("SquaresPanel/MenuButton");
+        Assert.Equal(new[] { menu }, new[] { "LargeMenu", "SmallMenu", "XMenu" }.Where(m => Go("Canvas/" + m).activeSelf));
+    }
+
+    [Fact]
+    public void MenuOpensWebsitesClosesAndGoesBackToTheStory()
+    {
+        Load();
+        Press("SquaresPanel/MenuButton");
+        Press("XMenu/PrivacyButton");
+        Assert.Contains("OpenURL: https://www.conservation-org.example/pages/privacy-policy", log.ToString());
+        Press("XMenu/CloseButton");
+        Assert.False(Go("Canvas/XMenu").activeSelf);
+        Press("SquaresPanel/MenuButton");
+        Press("XMenu/BackButton");
+        Wait(0.1f);
+        Assert.NotNull(Go("LaunchManager"));
+        Assert.Null(Go("Managers"));
+    }
+
+    [Fact]
+    public void RealSizeAndAnimationTogglesScaleTheContentAndHideTheAnimations()
+    {
+        Place();
+        Transform content = Go("MainObject/Content").transform;
+        Assert.Equal(Vector3.one * 0.5f, content.localScale);
+        Press("SquaresPanel/ScaleButton");
+        Wait(0.6f);
+        Assert.Equal(Vector3.one, content.localScale);
+        Press("SquaresPanel/ScaleButton");
+        Wait(0.6f);
+        Assert.Equal(Vector3.one * 0.5f, content.localScale);
+
+        Press("SquaresPanel/AnimationToggle");
+        Assert.False(Go("Content/Animations").activeSelf);
+        Press("SquaresPanel/AnimationToggle");
+        Assert.True(Go("Content/Animations").activeSelf);
+    }
+}
