@@ -59,9 +59,8 @@ public static class PosterScene
 
         // AR device containers, anchors and the two main objects (floor and poster).
         GameObject ar = G("AR");
-        GameObject arKit = G("ARKit", ar, false), arCore = G("ARCore", ar, false);
-        A<UnityARCameraManagerFreeRivers>(arKit);
-        F(arSwitch, "ARKitContainer", arKit, "ARCoreContainer", arCore, "AREditorContainer", G("AREditor", ar, false));
+        GameObject arCore = G("ARCore", ar, false);
+        F(arSwitch, "ARCoreContainer", arCore);
         GameObject planeObject = MainObject(ar, "MainObjectAnchor", false);
         GameObject imageObject = MainObject(ar, "MainObjectImageAnchor", true);
         F(arSwitch, "arMainObjectAnchor", planeObject.transform.parent.gameObject, "arMainObjectImageAnchor", imageObject.transform.parent.gameObject);
@@ -69,7 +68,6 @@ public static class PosterScene
         Interactive(content, "Dam", new Vector3(-0.3f, 0.1f, 0), false, ui, 0);
         Interactive(content, "Fish", new Vector3(0.3f, 0.1f, 0), true, ui, 1);
         GameObject animations = G("Animations", content);
-        Clip(animations, "RiverFlow", 6);
 
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
@@ -189,7 +187,7 @@ public static class PosterScene
             "layerTitles", Keys("overlay_{0}", LayerNames), "layerIntroTexts", new[] { "step2_fragmented_river_screen", "step3_free_river_screen", "step3_reconnected_screen" }, "infoSprites", sprites, "layerSprites", sprites,
             "infoText", infoText, "infoTitle", infoTitle, "layerTitle", layerTitle, "layerTitleIphone", layerTitleIphone,
             "infoImage", infoImage, "layerImage", layerImage, "infoTextContainer", info, "repositionButton", reposition,
-            "repositionSeparator", separator, "scaleButton", scale.gameObject, "layerIntroContainer", intros, "layerIntroText", introText,
+            "repositionSeparator", separator, "scaleButton", scale.gameObject, "layerIntroText", introText,
             "largeMenu", menus[0], "smallMenu", menus[1], "xMenu", menus[2]);
 
         foreach (GameObject root in roots)
@@ -317,7 +315,7 @@ public static class PosterScene
     }
 
     /// <summary>Sets fields (private ones too, as the inspector does) from name and value pairs.</summary>
-    static void F(object target, params object[] fields)
+    internal static void F(object target, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
         {

@@ -36,7 +36,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0 || w[0].StartsWith("#"))
+            if (w.Length == 0)
             {
                 continue;
             }
@@ -122,15 +122,14 @@ public static class Program
     static void Drag(float x1, float y1, float x2, float y2, float seconds)
     {
         int frames = Math.Max(1, (int)Math.Round(seconds / Dt));
-        var last = new Vector2(x1, y1);
+        var p = Vector2.zero;
         for (int i = 0; i <= frames; i++)
         {
-            var p = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), (float)i / frames);
+            p = Vector2.Lerp(new Vector2(x1, y1), new Vector2(x2, y2), (float)i / frames);
             EngineHost.SetMouse(p, true);
             EngineHost.Step(Dt);
-            last = p;
         }
-        EngineHost.SetMouse(last, false);
+        EngineHost.SetMouse(p, false);
         EngineHost.Step(Dt);
     }
 

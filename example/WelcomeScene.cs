@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts;
 using CALLAVEL;
 using Greyman;
@@ -25,7 +24,6 @@ public static class WelcomeScene
     static readonly List<GameObject> roots = new List<GameObject>();
     static MainObjectScript main;
     static MusicManagerScript music;
-    static VoiceOverManagerScript voice;
     static ARController ar;
     static CustomARPlaneVisualizer planes;
     static WaterScript water;
@@ -42,14 +40,13 @@ public static class WelcomeScene
         Add<LocalizationManager>("LocalizationManager", null);
         Add<ShareManagerScript>("ShareManager", null);
         Add<OffScreenIndicator>("OffscreenManager", null);
-        voice = Add<VoiceOverManagerScript>("VoiceOverManager", null, typeof(AudioSource));
+        var voice = Add<VoiceOverManagerScript>("VoiceOverManager", null, typeof(AudioSource));
         voice.voiceOvers = Enum.GetNames(typeof(VoiceOverType)).Select(n => new AudioClip("VoiceOver" + n, n == "Intro" ? 26f : 8f)).ToArray();
         music = Add<MusicManagerScript>("MusicManager", null, typeof(AudioSource));
         music.greatPlainsPart1 = new AudioClip("GreatPlainsPart1", 120f);
         music.greatPlainsPart2 = new AudioClip("GreatPlainsPart2", 120f);
         music.edmundHillary = new AudioClip("EdmundHillary", 120f);
         music.wagonTrain = new AudioClip("WagonTrain", 120f);
-        launch.mainLight = Add<Light>("Directional Light", null);
 
         // AR: the root scales the session; the camera is the device.
         ar = Add<ARController>("AR Root", null, typeof(ARPointCloudVisualizer));
@@ -83,7 +80,6 @@ public static class WelcomeScene
         launch.GlobalLayerScript = BuildUI("UIGlobalLayer_iPhoneX", true);
         launch.UIGlobalLayer_iPhoneX = launch.GlobalLayerScript.gameObject;
         launch.HAS_ANIMATIONS = true;
-        launch.Generation = "iPhoneX";
 
         var cursor = Add<CursorScript>("Cursor", null, typeof(RectTransform));
         cursor.inGameLayerScript = launch.GlobalLayerScript.inGameLayerScript;
@@ -129,8 +125,7 @@ public static class WelcomeScene
                 Obj(tag + i, vegetation.transform, typeof(TreeScript), typeof(MeshRenderer), typeof(RemoveShadowScript)).At(-45 + 6 * i, 0, tag.Length * 5 - 45).tag = tag;
             }
         }
-        launch.climas = new[] { launch.ClimaHigh = Obj("ClimaHigh", s), launch.ClimaLow = Obj("ClimaLow", s) };
-        launch.Clima = launch.ClimaHigh;
+        launch.climas = new[] { Obj("ClimaHigh", s), Obj("ClimaLow", s) };
 
         var splines = main.splinesAnimationManager = Add<SplinesAnimationManager>("Splines", s);
         splineMove Mover(string name, float z)
@@ -157,12 +152,12 @@ public static class WelcomeScene
         launch.GameObjectsToActivate = new[] { birds, Obj("People", s, typeof(PeopleScript)), Obj("RedCube", s, typeof(RedCubeScript)) };
         Obj("Compass", s, typeof(BoxCollider), typeof(RotateObjScript)).At(45, 2, -40).transform.localScale = Vector3.one * 5f;
 
-        overlays = new[] { "FreeRiver", "Sediments", "NaturalFlows", "FragmentedRiver", "Reconnected", "StillFree" }.ToDictionary(n => n, n =>
+        overlays = new[] { "FreeRiver", "Sediments", "FragmentedRiver", "Reconnected", "StillFree" }.ToDictionary(n => n, n =>
         {
             var overlay = Add<OverlayScript>(n + "Overlay", s);
             var label = Add<OverlayLabelScript>("Label", overlay.transform, typeof(TextMesh));
             label.parentOverlay = overlay;
-            label.gameObject.AddComponent<LocalizedText>().key = "overlay_" + Snake(n == "NaturalFlows" ? "FreeRiver" : n);
+            label.gameObject.AddComponent<LocalizedText>().key = "overlay_" + Snake(n);
             overlay.gameObject.SetActive(false);
             return overlay;
         });
@@ -178,8 +173,7 @@ public static class WelcomeScene
         canoe.GetComponent<BoxCollider>().size = Vector3.one * 0.6f;
         var finish = Add<FinishBehavior>("Finish", river.transform, typeof(BoxCollider));
         Trigger(finish, 0, 16, new Vector3(3, 1, 0.5f));
-        Set(canoe, "_initialPosition", Obj("Start", river.transform).transform);
-        Set(canoe, "_finishPoint", finish.transform);
+        PosterScene.F(canoe, "_initialPosition", Obj("Start", river.transform).transform, "_finishPoint", finish.transform);
         canoe.flags = Enumerable.Range(0, 10).Select(i =>
         {
             var flag = Add<FlagBehavior>("Flag" + i, river.transform, typeof(BoxCollider));
@@ -260,7 +254,7 @@ public static class WelcomeScene
         var pos = ui.positioningLayerScript = Info<PositioningLayerScript>("PositioningLayer", t, null, null);
         pos.globalUILayerScript = ui;
         pos.m_ARController = ar;
-        Set(pos, "m_LevelGeometry", main.gameObject);
+        PosterScene.F(pos, "m_LevelGeometry", main.gameObject);
         Appearing(Btn("ButtonOk", pos.transform, "button_ok", () => pos.ObjectPositionedOk(null)), true);
         Appearing(Label("Bubble", pos.transform, "positioning_text"), true);
         pos.TouchToMove = Appearing(Label("TouchToMove", pos.transform, "positioning_touch_to_move"), false);
@@ -302,7 +296,6 @@ public static class WelcomeScene
 
         var steps = Add<StoryStepsManager>("Steps", story.transform, typeof(RectTransform));
         story.StepsGO = steps.gameObject;
-        steps.voiceOverManagerScript = voice;
         steps.buttonActivate = Appearing(Btn("ButtonActivate", steps.transform, "button_activate", () => steps.ButtonActivateClicked(null)), false);
         steps.buttonGetIt = Appearing(Btn("ButtonGetIt", steps.transform, "button_get_it", () => steps.ButtonGetItClicked(null)), false);
         steps.buttonGetIt.gameObject.AddComponent<AndroidUIElementScript>().ScalePosition = true;
@@ -333,7 +326,6 @@ public static class WelcomeScene
         var step1 = Step<StoryStep1Script>("Step1", "FirstScreen", "WaterJourneyScreen", "SedimentsScreen");
         step1.musicManagerScript = music;
         step1.sedimentsOverlay = overlays["Sediments"];
-        step1.naturalFlowsOverlay = overlays["NaturalFlows"];
         var step2 = Step<StoryStep2Script>("Step2", "EnergyDemandScreen", "FragmentedRiverScreen");
         step2.musicManagerScript = music;
         step2.fragmentedOverlay = overlays["FragmentedRiver"];
@@ -489,9 +481,6 @@ public static class WelcomeScene
             go.GetComponent<Animator>().clips.Add(clip);
         }
     }
-
-    /// <summary>Sets a private serialized field, as the inspector does.</summary>
-    static void Set(object target, string field, object value) => target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     static string Snake(string s) => string.Concat(s.Select((c, i) => (i > 0 && char.IsUpper(c) ? "_" : "") + char.ToLower(c)));
 }

@@ -126,9 +126,6 @@ namespace CALLAVEL
     /// </summary>
     public enum CollectionStepType
     {
-        Animal,
-        Person,
-        Place
     }
 
     /// <summary>

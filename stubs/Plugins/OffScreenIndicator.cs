@@ -5,20 +5,15 @@ using UnityEngine;
 namespace Greyman
 {
     /// <summary>
-    /// Keeps an arrow indicator per target and works out each frame whether the target is on screen through Camera.main.
+    /// Keeps an arrow indicator per target; each tells whether its target is on screen through Camera.main.
     /// </summary>
     public class OffScreenIndicator : MonoBehaviour
     {
         public OffScreenIndicatorManager Manager = new OffScreenIndicatorManager();
 
-        /// <summary>The UI layer the arrows are drawn on, as last set by ChangeCanvas.</summary>
-        public GameObject Canvas { get; private set; }
-
         public void AddIndicator(Transform target, int indicatorID)
         {
-            ArrowIndicator arrow = new ArrowIndicator { target = target };
-            arrow.Refresh();
-            Manager.arrowIndicators.Add(arrow);
+            Manager.arrowIndicators.Add(new ArrowIndicator { target = target });
         }
 
         public void RemoveIndicator(Transform target)
@@ -26,14 +21,9 @@ namespace Greyman
             Manager.arrowIndicators.RemoveAll(a => a.target == target);
         }
 
+        /// <summary>Moves the arrows to another UI layer; nothing is drawn here.</summary>
         public void ChangeCanvas(GameObject canvas)
         {
-            Canvas = canvas;
-        }
-
-        void Update()
-        {
-            Manager.arrowIndicators.ForEach(a => a.Refresh());
         }
     }
 
@@ -51,13 +41,14 @@ namespace Greyman
     public class ArrowIndicator
     {
         public Transform target;
-        public bool onScreen;
 
-        internal void Refresh()
+        public bool onScreen
         {
-            Camera camera = Camera.main;
-            Vector3 p = camera != null && target != null ? camera.WorldToScreenPoint(target.position) : new Vector3(0, 0, -1);
-            onScreen = p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+            get
+            {
+                Vector3 p = Camera.main.WorldToScreenPoint(target.position);
+                return p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+            }
         }
     }
 }

@@ -4,17 +4,16 @@ using UnityEngine;
 namespace SWS
 {
     /// <summary>
-    /// Moves its object from waypoint to waypoint (straight segments, the host sets waypoints) at speed units per second;
+    /// Moves its object from waypoint to waypoint (straight segments, the host sets waypoints) at 5 units per second;
     /// at the last it rests, and GoToWaypoint then Resume sets it going again.
     /// </summary>
     public class splineMove : MonoBehaviour
     {
+        const float Speed = 5f;
         public Transform[] waypoints = new Transform[0];
-        public float speed = 5f;
 
         int next;
         bool moving, paused;
-        float pauseLeft;
 
         /// <summary>Puts the object on the first waypoint and starts moving.</summary>
         public void StartMove()
@@ -30,11 +29,10 @@ namespace SWS
             moving = false;
         }
 
-        /// <summary>Holds for the given seconds, or until Resume when 0.</summary>
+        /// <summary>Holds until Resume (callers only pass 0 seconds).</summary>
         public void Pause(float seconds)
         {
             paused = true;
-            pauseLeft = seconds;
         }
 
         public void Resume()
@@ -45,10 +43,7 @@ namespace SWS
         /// <summary>Puts the object on the waypoint, heading for the next, keeping its moving or paused state.</summary>
         public void GoToWaypoint(int index)
         {
-            if (waypoints.Length > 0)
-            {
-                transform.position = waypoints[index].position;
-            }
+            transform.position = waypoints[index].position;
             next = index + 1;
         }
 
@@ -61,17 +56,9 @@ namespace SWS
 
         void Update()
         {
-            if (paused && pauseLeft > 0 && (pauseLeft -= Time.deltaTime) <= 0)
+            float step = Speed * Time.deltaTime;
+            while (moving && !paused && step > 0 && next < waypoints.Length)
             {
-                paused = false;
-            }
-            float step = speed * Time.deltaTime;
-            while (moving && !paused && step > 0)
-            {
-                if (next >= waypoints.Length)
-                {
-                    break;
-                }
                 Vector3 target = waypoints[next].position;
                 float distance = Vector3.Distance(transform.position, target);
                 transform.position = Vector3.MoveTowards(transform.position, target, step);

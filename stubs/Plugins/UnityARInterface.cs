@@ -35,12 +35,10 @@ namespace UnityARInterface
     /// </summary>
     public class ARBase : MonoBehaviour
     {
-        /// <summary>The AR camera: the camera under the ARController, else Camera.main.</summary>
+        /// <summary>The AR camera, which is Camera.main whenever the AR root is active.</summary>
         protected Camera GetCamera()
         {
-            ARController controller = FindObjectOfType<ARController>();
-            Camera camera = controller != null ? controller.GetComponentInChildren<Camera>() : null;
-            return camera != null ? camera : Camera.main;
+            return Camera.main;
         }
     }
 

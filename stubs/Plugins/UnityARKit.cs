@@ -1,34 +1,22 @@
 // Stand-in for the ARKit plug-in (UnityEngine.XR.iOS): anchor events that the host raises, written from their callers in src/.
-using UnityEngine;
+using System;
 
 namespace UnityEngine.XR.iOS
 {
-    public delegate void ARAnchorAdded(ARPlaneAnchor anchorData);
-
-    public delegate void ARImageAnchorAdded(ARImageAnchor anchorData);
-
-    public delegate void ARImageAnchorUpdated(ARImageAnchor anchorData);
-
-    public delegate void ARImageAnchorRemoved(ARImageAnchor anchorData);
-
     /// <summary>
     /// The ARKit session's anchor events; the host raises them for the device.
     /// </summary>
     public static class UnityARSessionNativeInterface
     {
-        public static event ARAnchorAdded ARAnchorAddedEvent;
-        public static event ARImageAnchorAdded ARImageAnchorAddedEvent;
-        public static event ARImageAnchorUpdated ARImageAnchorUpdatedEvent;
-        public static event ARImageAnchorRemoved ARImageAnchorRemovedEvent;
+        public static event Action<ARPlaneAnchor> ARAnchorAddedEvent;
+        public static event Action<ARImageAnchor> ARImageAnchorAddedEvent, ARImageAnchorUpdatedEvent, ARImageAnchorRemovedEvent;
 
         static UnityARSessionNativeInterface()
         {
             EngineHost.Resetting += () =>
             {
                 ARAnchorAddedEvent = null;
-                ARImageAnchorAddedEvent = null;
-                ARImageAnchorUpdatedEvent = null;
-                ARImageAnchorRemovedEvent = null;
+                ARImageAnchorAddedEvent = ARImageAnchorUpdatedEvent = ARImageAnchorRemovedEvent = null;
             };
         }
 
@@ -37,8 +25,6 @@ namespace UnityEngine.XR.iOS
         public static void RaiseImageAnchorAdded(ARImageAnchor anchor) { ARImageAnchorAddedEvent?.Invoke(anchor); }
 
         public static void RaiseImageAnchorUpdated(ARImageAnchor anchor) { ARImageAnchorUpdatedEvent?.Invoke(anchor); }
-
-        public static void RaiseImageAnchorRemoved(ARImageAnchor anchor) { ARImageAnchorRemovedEvent?.Invoke(anchor); }
     }
 
     public enum ARPlaneAnchorAlignment { ARPlaneAnchorAlignmentHorizontal, ARPlaneAnchorAlignmentVertical }

@@ -16,20 +16,15 @@ public static class iOSCameraPermissionPlugin
     /// <summary>Asks for camera access; the answer is the host's status.</summary>
     public static void VerifyPermission(string gameObjectName, string callbackName)
     {
-        Answer(gameObjectName, callbackName);
-    }
-
-    public static void CheckAuthorizationStatus(string gameObjectName, string callbackName)
-    {
-        Answer(gameObjectName, callbackName);
-    }
-
-    static void Answer(string gameObjectName, string callbackName)
-    {
         GameObject target = GameObject.Find(gameObjectName);
         if (target != null)
         {
             target.SendMessage(callbackName, authorizationStatus);
         }
+    }
+
+    public static void CheckAuthorizationStatus(string gameObjectName, string callbackName)
+    {
+        VerifyPermission(gameObjectName, callbackName);
     }
 }

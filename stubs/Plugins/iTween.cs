@@ -1,12 +1,11 @@
 // Replacement for the iTween plug-in (not available from a registry), written from its callers in src/.
 using System;
 using System.Collections;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// Value tween added to its target object: each frame it calls the target's named onupdate method
-/// with the eased value, then the oncomplete method once, and removes itself.
+/// Value tween added to its target object: each frame it sends the target the onupdate message
+/// with the eased value (of the type of "from"), then the oncomplete message once, and removes itself.
 /// </summary>
 public class iTween : MonoBehaviour
 {
@@ -14,6 +13,7 @@ public class iTween : MonoBehaviour
     public enum EaseType { easeOutExpo }
 
     string tweenName, onUpdate, onComplete;
+    Type type;
     Vector3 from, to;
     float time, delay, elapsed;
 
@@ -28,7 +28,7 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>Tweens from "from" to "to" (int, float, Vector2 or Vector3) over "time" after "delay"; a new tween replaces a running one of the same "name".</summary>
+    /// <summary>Tweens from "from" to "to" (int, float, Vector2 or Vector3) over "time" after "delay" (0 if not given); a new tween replaces a running one of the same "name".</summary>
     public static void ValueTo(GameObject target, Hashtable args)
     {
         string name = args["name"] as string;
@@ -45,10 +45,11 @@ public class iTween : MonoBehaviour
         }
         iTween tween = target.AddComponent<iTween>();
         tween.tweenName = name;
+        tween.type = args["from"].GetType();
         tween.from = ToVector(args["from"]);
         tween.to = ToVector(args["to"]);
-        tween.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
-        tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
+        tween.time = Convert.ToSingle(args["time"]);
+        tween.delay = Convert.ToSingle(args["delay"]);
         tween.onUpdate = args["onupdate"] as string;
         tween.onComplete = args["oncomplete"] as string;
     }
@@ -67,36 +68,13 @@ public class iTween : MonoBehaviour
         }
         float t = time > 0 ? Mathf.Clamp01((elapsed - delay) / time) : 1;
         float eased = t < 1 ? 1 - Mathf.Pow(2, -10 * t) : 1;
-        Call(onUpdate, from + (to - from) * eased);
+        Vector3 v = from + (to - from) * eased;
+        SendMessage(onUpdate, type == typeof(Vector3) ? v : type == typeof(Vector2) ? new Vector2(v.x, v.y) : (object)v.x);
         if (t >= 1)
         {
             enabled = false;
-            Call(onComplete, null);
+            SendMessage(onComplete);
             Destroy(this);
-        }
-    }
-
-    /// <summary>Calls the named method on every behaviour of the target, the value converted to its parameter type.</summary>
-    void Call(string method, Vector3? value)
-    {
-        if (method == null)
-        {
-            return;
-        }
-        foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
-        {
-            for (Type type = behaviour.GetType(); type != null; type = type.BaseType)
-            {
-                MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (info == null)
-                {
-                    continue;
-                }
-                Type p = value == null ? null : info.GetParameters()[0].ParameterType;
-                Vector3 v = value ?? Vector3.zero;
-                info.Invoke(behaviour, p == null ? null : new object[] { p == typeof(Vector3) ? v : p == typeof(Vector2) ? new Vector2(v.x, v.y) : (object)v.x });
-                break;
-            }
         }
     }
 }

@@ -15,9 +15,7 @@ namespace UnityEngine
 
         public static float time { get { return (float)EngineHost.clock; } }
 
-        public static float timeScale { get; set; } = 1f;
-
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
     /// <summary>Screen size in pixels, set by the host.</summary>
@@ -61,18 +59,6 @@ namespace UnityEngine
         /// <summary>The StreamingAssets folder beside the program.</summary>
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
-        /// <summary>A per-program folder under the user's local data (or temp) folder.</summary>
-        public static string persistentDataPath
-        {
-            get
-            {
-                string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                string path = Path.Combine(root == "" ? Path.GetTempPath() : root, "UnityStandIn", Assembly.GetEntryAssembly()?.GetName().Name ?? "App");
-                Directory.CreateDirectory(path);
-                return path;
-            }
-        }
-
         /// <summary>Prints the address instead of opening it.</summary>
         public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 
@@ -98,11 +84,20 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Integer preferences kept in a file under persistentDataPath, read back at the next start.
+    /// Integer preferences kept in a file in a per-program folder under the user's local data (or temp) folder, read back at the next start.
     /// </summary>
     public static class PlayerPrefs
     {
-        static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+        static string File
+        {
+            get
+            {
+                string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                string path = Path.Combine(root == "" ? Path.GetTempPath() : root, "UnityStandIn", Assembly.GetEntryAssembly()?.GetName().Name ?? "App");
+                Directory.CreateDirectory(path);
+                return Path.Combine(path, "PlayerPrefs.txt");
+            }
+        }
 
         static readonly Dictionary<string, int> prefs = System.IO.File.Exists(File)
             ? System.IO.File.ReadAllLines(File).Select(l => l.Split('\t')).Where(p => p.Length == 2).ToDictionary(p => p[0], p => int.Parse(p[1], CultureInfo.InvariantCulture))
@@ -110,7 +105,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 
-        public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out int v) ? v : defaultValue; }
+        public static int GetInt(string key) { return prefs.GetValueOrDefault(key); }
 
         public static void SetInt(string key, int value) { prefs[key] = value; }
 

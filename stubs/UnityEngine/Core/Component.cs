@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour.
 using System.Collections;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -16,20 +17,17 @@ namespace UnityEngine
 
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        /// <summary>The first T on this object or an active one below it.</summary>
+        public T GetComponentInChildren<T>()
         {
-            gameObject.SendMessage(methodName, value, options);
+            return transform.Tree().Select(t => t.gameObject).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
         }
+
+        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
     }
 
     /// <summary>
@@ -62,11 +60,9 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine to its first yield now, then each frame as its yields allow.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
+        public void StartCoroutine(IEnumerator routine) { Coroutine.Start(this, routine); }
 
         public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(c => c.owner == this && c.routine == routine); }
-
-        public void StopCoroutine(Coroutine routine) { Coroutine.Stop(c => c.owner == this && c == routine); }
 
         public void StopAllCoroutines() { Coroutine.Stop(c => c.owner == this); }
     }

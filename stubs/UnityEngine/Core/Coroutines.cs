@@ -5,16 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Something a coroutine can yield; it resumes (no sooner than the next frame) once keepWaiting is false.
-    /// </summary>
-    public class YieldInstruction
-    {
-        internal virtual bool keepWaiting { get { return false; } }
-    }
-
-    /// <summary>Waits the given scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    /// <summary>Waits the given time.</summary>
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -25,31 +17,29 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A running coroutine; yielding it waits until it ends. Nested IEnumerators run on its stack.
+    /// A running coroutine; each yield resumes no sooner than the next frame. Nested IEnumerators run on its stack.
     /// </summary>
-    public sealed class Coroutine : YieldInstruction
+    sealed class Coroutine
     {
         internal static readonly List<Coroutine> all = new List<Coroutine>();
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        Func<bool> ready;
+        int frame;
+        double until;
         bool done;
 
-        internal override bool keepWaiting { get { return !done; } }
-
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+        internal static void Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
+                return;
             }
             Coroutine c = new Coroutine { owner = owner, routine = routine };
             c.stack.Push(routine);
             all.Add(c);
             c.Advance();
-            return c;
         }
 
         internal static void Stop(Predicate<Coroutine> match)
@@ -60,21 +50,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Resumes, in start order, the coroutines whose wait is over; one that waited for another ending now resumes in the same frame.</summary>
+        /// <summary>Resumes, in start order, the coroutines whose wait is over.</summary>
         internal static void ResumeAll()
         {
-            HashSet<Coroutine> resumed = new HashSet<Coroutine>();
-            for (bool again = true; again;)
+            foreach (Coroutine c in all.ToArray())
             {
-                again = false;
-                foreach (Coroutine c in all.ToArray())
+                if (!c.done && Time.frameCount > c.frame && EngineHost.clock >= c.until)
                 {
-                    if (!c.done && !resumed.Contains(c) && c.ready())
-                    {
-                        resumed.Add(c);
-                        c.Advance();
-                        again = true;
-                    }
+                    c.Advance();
                 }
             }
             all.RemoveAll(c => c.done);
@@ -107,10 +90,8 @@ namespace UnityEngine
                     stack.Push(inner);
                     continue;
                 }
-                int frame = Time.frameCount;
-                double until = EngineHost.clock + ((top.Current as WaitForSeconds)?.seconds ?? 0f) - 1e-6;
-                YieldInstruction y = top.Current as YieldInstruction;
-                ready = () => Time.frameCount > frame && EngineHost.clock >= until && (y == null || !y.keepWaiting);
+                frame = Time.frameCount;
+                until = EngineHost.clock + ((top.Current as WaitForSeconds)?.seconds ?? 0f) - 1e-6;
                 return;
             }
         }

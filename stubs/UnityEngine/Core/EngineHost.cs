@@ -14,16 +14,10 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
-        internal static readonly List<(Object obj, double due)> pendingDestroys = new List<(Object, double)>();
+        internal static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<Behaviour> startQueue = new List<Behaviour>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
         internal static double clock;
-
-        /// <summary>Raised each frame after time advances, before Start and Update.</summary>
-        public static event Action FrameStarting;
-
-        /// <summary>Raised each frame after LateUpdate, before pending destroys run.</summary>
-        public static event Action FrameEnded;
 
         /// <summary>Raised by Reset after every object is gone, so other parts clear their state.</summary>
         public static event Action Resetting;
@@ -34,7 +28,7 @@ namespace UnityEngine
         /// <summary>Advances one frame of dt seconds: Start, Update, coroutines, LateUpdate, then destroys.</summary>
         public static void Step(float dt)
         {
-            Time.deltaTime = dt * Time.timeScale;
+            Time.deltaTime = dt;
             clock += Time.deltaTime;
             Time.frameCount++;
             Raise(FrameStarting);
@@ -48,7 +42,7 @@ namespace UnityEngine
                     if (b.live && !b.started && !b.destroyed)
                     {
                         b.started = true;
-                        if (Send(b, "Start", null, false, out object r) && r is IEnumerator e && b is MonoBehaviour m)
+                        if (Send(b, "Start", out object r) && r is IEnumerator e && b is MonoBehaviour m)
                         {
                             m.StartCoroutine(e);
                         }
@@ -58,15 +52,12 @@ namespace UnityEngine
             Broadcast("Update");
             Coroutine.ResumeAll();
             Broadcast("LateUpdate");
-            Raise(FrameEnded);
-            for (int i = 0; i < pendingDestroys.Count; i++)
+            Raise(SceneManagement.SceneManager.Switch);
+            while (pendingDestroys.Count > 0)
             {
-                if (pendingDestroys[i].due <= clock + 1e-6)
-                {
-                    Object o = pendingDestroys[i].obj;
-                    pendingDestroys.RemoveAt(i--);
-                    DestroyNow(o);
-                }
+                Object o = pendingDestroys[0];
+                pendingDestroys.RemoveAt(0);
+                DestroyNow(o);
             }
         }
 
@@ -79,7 +70,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object and clears pending work, time and time scale; then raises Resetting.</summary>
+        /// <summary>Destroys every object and clears pending work and time; then raises Resetting.</summary>
         public static void Reset()
         {
             for (int n = 0; n < 5 && objects.Count > 0; n++)
@@ -92,7 +83,6 @@ namespace UnityEngine
             clock = 0;
             Time.frameCount = 0;
             Time.deltaTime = 0f;
-            Time.timeScale = 1f;
             Raise(Resetting);
         }
 
@@ -131,7 +121,7 @@ namespace UnityEngine
             {
                 if (filter?.Invoke(b) ?? (b.live && b.started))
                 {
-                    Send(b, message, null, false, out _);
+                    Send(b, message, out _);
                 }
             }
         }
@@ -151,7 +141,7 @@ namespace UnityEngine
             else if (!b.awoken)
             {
                 b.awoken = true;
-                Send(b, "Awake", null, false, out _);
+                Send(b, "Awake", out _);
             }
             bool want = b.enabledField && g.activeInHierarchy && !b.destroyed;
             if (want != b.live)
@@ -162,7 +152,7 @@ namespace UnityEngine
                     b.startQueued = true;
                     startQueue.Add(b);
                 }
-                Send(b, want ? "OnEnable" : "OnDisable", null, false, out _);
+                Send(b, want ? "OnEnable" : "OnDisable", out _);
             }
         }
 
@@ -178,13 +168,8 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Send(Behaviour b, string message, object value, bool passValue)
-        {
-            return Send(b, message, value, passValue, out _);
-        }
-
         /// <summary>Calls the named method, found on the type or a base type, private too; exceptions are printed.</summary>
-        internal static bool Send(Behaviour b, string message, object value, bool passValue, out object result)
+        internal static bool Send(Behaviour b, string message, out object result, object value = null, bool passValue = false)
         {
             result = null;
             Type type = b.GetType();
@@ -228,11 +213,11 @@ namespace UnityEngine
             foreach (Behaviour b in parts.OfType<Behaviour>().Where(b => b.live))
             {
                 b.live = false;
-                Send(b, "OnDisable", null, false, out _);
+                Send(b, "OnDisable", out _);
             }
             foreach (Behaviour b in parts.OfType<Behaviour>().Where(b => b.awoken))
             {
-                Send(b, "OnDestroy", null, false, out _);
+                Send(b, "OnDestroy", out _);
             }
             foreach (Component c in parts)
             {

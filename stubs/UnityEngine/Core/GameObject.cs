@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         bool active = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -62,12 +58,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                if (!components.Any(r.type.IsInstanceOfType))
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(r.type);
                 }
             }
             if (type == typeof(RectTransform))
@@ -107,71 +100,36 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return transform.Tree().Select(t => t.gameObject).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-        }
-
         /// <summary>Calls the named method on every behaviour of this (active) object.</summary>
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null) { SendMessage(methodName, value, true); }
+
+        internal void SendMessage(string methodName, object value, bool requireReceiver)
         {
             bool found = false;
             if (activeInHierarchy)
             {
                 foreach (Behaviour b in components.OfType<Behaviour>().ToList())
                 {
-                    found |= EngineHost.Send(b, methodName, value, true);
+                    found |= EngineHost.Send(b, methodName, out _, value, true);
                 }
             }
-            if (!found && options == SendMessageOptions.RequireReceiver)
+            if (!found && requireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        /// <summary>Finds an active object by name, or by a "parent/child" path.</summary>
+        /// <summary>Finds an active object by name.</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.Split('/');
-            foreach (GameObject g in EngineHost.objects)
-            {
-                if (!g.activeInHierarchy)
-                {
-                    continue;
-                }
-                Transform t = g.transform;
-                int i = parts.Length - 1;
-                while (i >= 0 && t != null && parts[i] == t.name)
-                {
-                    t = t.parent;
-                    i--;
-                }
-                if (i < 0 || (i == 0 && parts[0] == "" && t == null))
-                {
-                    return g;
-                }
-            }
-            return null;
+            return EngineHost.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineHost.objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
-    }
-
-    /// <summary>Whether SendMessage complains when nothing receives the message.</summary>
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
     }
 }

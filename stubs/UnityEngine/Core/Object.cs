@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): the base Object, destroyed-equals-null, Instantiate, Destroy and finds.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -11,13 +9,11 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int id = ++nextId;
+        internal readonly int id = ++nextId;
         internal bool destroyed;
 
         /// <summary>The object's name (a component shares its GameObject's name).</summary>
         public virtual string name { get; set; }
-
-        public int GetInstanceID() { return id; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -35,18 +31,15 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        /// <summary>Copies the object's hierarchy; references inside it point to the copies.</summary>
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
+        /// <summary>Copies the object's hierarchy under the parent (keeping its local pose), or at its place when the parent is null; references inside it point to the copies.</summary>
+        public static GameObject Instantiate(GameObject original, Transform parent) { return Cloner.Clone(original, parent); }
 
-        /// <summary>Copies the object's hierarchy under the parent, keeping its local pose.</summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent); }
-
-        /// <summary>Destroys the object at the end of the frame, or after t seconds.</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroys the object at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
             if (obj != null)
             {
-                EngineHost.pendingDestroys.Add((obj, Time.time + t));
+                EngineHost.pendingDestroys.Add(obj);
             }
         }
 

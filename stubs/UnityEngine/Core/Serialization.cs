@@ -134,9 +134,8 @@ namespace UnityEngine
     /// <summary>Instantiate's copy of a GameObject hierarchy.</summary>
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent)
+        internal static GameObject Clone(GameObject root, Transform parent)
         {
-            GameObject root = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(root, map);
             copy.name = root.name + "(Clone)";
@@ -156,7 +155,7 @@ namespace UnityEngine
                 t.localRotation = root.transform.rotation;
             }
             EngineHost.Refresh(copy);
-            return map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject g, Dictionary<Object, Object> map)
@@ -205,7 +204,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a local path or file:// address at once; text and isDone.</summary>
-    public class WWW : YieldInstruction
+    public class WWW
     {
         public WWW(string url)
         {

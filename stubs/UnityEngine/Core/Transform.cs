@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
-        public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
+        Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -73,12 +73,12 @@ namespace UnityEngine
             return t;
         }
 
-        public Vector3 TransformPoint(Vector3 p)
+        Vector3 TransformPoint(Vector3 p)
         {
             return position + rotation * Vector3.Scale(lossyScale, p);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        Vector3 InverseTransformPoint(Vector3 p)
         {
             return Divide(Quaternion.Inverse(rotation) * (p - position), lossyScale);
         }
@@ -89,8 +89,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         /// <summary>Rotates by Euler angles in the object's own axes.</summary>
         public void Rotate(Vector3 eulers) { rotation *= Quaternion.Euler(eulers); }
 
@@ -100,7 +98,7 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle) { rotation *= Quaternion.AngleAxis(angle, axis); }
 
         /// <summary>Moves along the object's own axes.</summary>
-        public void Translate(float x, float y, float z) { position += TransformDirection(new Vector3(x, y, z)); }
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
         /// <summary>Turns the forward axis toward the point, the world's up kept up.</summary>
         public void LookAt(Vector3 worldPosition)
@@ -133,16 +131,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A UI transform; the anchored position is the local position, and the rect is sizeDelta around the pivot.
+    /// A UI transform; the anchored position is the local position, and the rect's size is sizeDelta.
     /// </summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect { width = sizeDelta.x, height = sizeDelta.y }; } }
     }
 }

@@ -18,9 +18,9 @@ namespace UnityEngine
 
         public Vector3 center => m_Center;
         public Vector3 size => m_Extents * 2f;
-        public Vector3 extents => m_Extents;
-        public Vector3 min => m_Center - m_Extents;
-        public Vector3 max => m_Center + m_Extents;
+        internal Vector3 extents => m_Extents;
+        Vector3 min => m_Center - m_Extents;
+        Vector3 max => m_Center + m_Extents;
 
         /// <summary>Grows the box to hold the point.</summary>
         public void Encapsulate(Vector3 point)
@@ -42,13 +42,9 @@ namespace UnityEngine
         public bool IntersectRay(Ray ray, out float distance)
         {
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
-            Vector3 o = ray.origin, dir = ray.direction, lo = min, hi = max;
             for (int i = 0; i < 3; i++)
             {
-                float oi = i == 0 ? o.x : i == 1 ? o.y : o.z;
-                float di = i == 0 ? dir.x : i == 1 ? dir.y : dir.z;
-                float l = i == 0 ? lo.x : i == 1 ? lo.y : lo.z;
-                float h = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
+                float oi = At(ray.origin, i), di = At(ray.direction, i), l = At(min, i), h = At(max, i);
                 if (Math.Abs(di) < 1e-12f)
                 {
                     if (oi < l || oi > h)
@@ -65,5 +61,7 @@ namespace UnityEngine
             distance = near;
             return near <= far && far >= 0f;
         }
+
+        static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
     }
 }

@@ -6,14 +6,14 @@ namespace UnityEngine
     /// <summary>An infinite plane: points p with Dot(normal, p) + distance == 0.</summary>
     public struct Plane
     {
+        readonly Vector3 normal;
+        readonly float distance;
+
         public Plane(Vector3 inNormal, Vector3 inPoint)
         {
             normal = inNormal.normalized;
             distance = -Vector3.Dot(normal, inPoint);
         }
-
-        public Vector3 normal { get; }
-        public float distance { get; }
 
         /// <summary>Distance along the ray to the plane; false when parallel or behind the origin.</summary>
         public bool Raycast(Ray ray, out float enter)

@@ -76,14 +76,7 @@ namespace UnityEngine
             }
             r = r.normalized;
             Vector3 u = Vector3.Cross(f, r);
-            return FromAxes(r, u, f);
-        }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-        /// <summary>The rotation whose matrix has the given orthonormal columns.</summary>
-        internal static Quaternion FromAxes(Vector3 r, Vector3 u, Vector3 f)
-        {
+            // The rotation whose matrix has the orthonormal columns r, u, f.
             float trace = r.x + u.y + f.z;
             Quaternion q;
             if (trace > 0f)
@@ -109,6 +102,8 @@ namespace UnityEngine
             return Normalize(q);
         }
 
+        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
@@ -116,7 +111,7 @@ namespace UnityEngine
         static Quaternion Normalize(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));
-            return m < Mathf.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+            return m < float.Epsilon ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
 
         /// <summary>Spherical interpolation along the shortest arc, t clamped to [0, 1].</summary>
@@ -152,10 +147,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        /// <summary>Same rotation, as in Unity (|dot| is not used: q and -q differ).</summary>
-        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
         public override bool Equals(object other) => other is Quaternion q && Equals(q);

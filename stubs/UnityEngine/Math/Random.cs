@@ -7,7 +7,7 @@ namespace UnityEngine
         static readonly System.Random generator = new System.Random();
 
         /// <summary>A number in [0, 1], both ends included.</summary>
-        public static float value => generator.Next(0, 1 << 24) / (float)((1 << 24) - 1);
+        static float value => generator.Next(0, 1 << 24) / (float)((1 << 24) - 1);
 
         public static float Range(float min, float max) => min + (max - min) * value;
 

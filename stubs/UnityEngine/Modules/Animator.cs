@@ -75,7 +75,7 @@ namespace UnityEngine
             this.length = length;
         }
 
-        public float length { get; }
+        internal float length { get; }
 
         public void AddEvent(AnimationEvent evt) { events.Add(evt); }
     }

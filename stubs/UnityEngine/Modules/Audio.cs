@@ -10,11 +10,11 @@ namespace UnityEngine
             this.length = length;
         }
 
-        public float length { get; }
+        internal float length { get; }
     }
 
     /// <summary>How a 3D source fades with distance.</summary>
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Linear = 1 }
 
     /// <summary>Plays its clip silently: isPlaying from Play until the clip's length has passed, unless looping or paused.</summary>
     public class AudioSource : Behaviour

@@ -7,7 +7,6 @@ namespace UnityEngine
     /// <summary>A perspective camera looking down its transform's forward; nothing is drawn.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
@@ -15,7 +14,8 @@ namespace UnityEngine
         public static Camera main => EngineHost.GameObjects.Where(g => g.activeInHierarchy && g.CompareTag("MainCamera"))
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
-        float TanHalf => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        /// <summary>The tangent of half the 60° vertical field of view.</summary>
+        float TanHalf => (float)Math.Tan(60f * 0.5f * Mathf.Deg2Rad);
 
         float Aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
 

@@ -8,17 +8,9 @@ namespace UnityEngine
     {
         static GameObject dragged;
 
-        /// <summary>Hooks the modules' frame work before the first frame.</summary>
+        /// <summary>Hooks the modules' reset before the first frame.</summary>
         static EngineHost()
         {
-            FrameStarting += () =>
-            {
-                SceneManager.FrameStarting();
-                Input.BeginFrame();
-                MouseDrag();
-                Physics.DetectTriggers();
-            };
-            FrameEnded += SceneManager.Switch;
             Resetting += () =>
             {
                 Input.Clear();
@@ -41,7 +33,7 @@ namespace UnityEngine
         /// <summary>The key reads as down during the next frame only.</summary>
         public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
 
-        /// <summary>Names a user layer for LayerMask.NameToLayer and GetMask (kept across Reset).</summary>
+        /// <summary>Names a user layer for LayerMask.GetMask (kept across Reset).</summary>
         public static void SetUserLayer(int index, string name) { LayerMask.userLayers[index] = name; }
 
         /// <summary>Registers the builder of a scene name (kept across Reset).</summary>
@@ -54,6 +46,15 @@ namespace UnityEngine
             SceneManager.Switch();
         }
 
+        /// <summary>Frame start, after time advances: async loads, input edges, OnMouseDrag, then triggers.</summary>
+        static void FrameStarting()
+        {
+            SceneManager.FrameStarting();
+            Input.BeginFrame();
+            MouseDrag();
+            Physics.DetectTriggers();
+        }
+
         /// <summary>OnMouseDrag each held frame to the object whose collider was under the mouse when the button went down.</summary>
         static void MouseDrag()
         {
@@ -64,7 +65,7 @@ namespace UnityEngine
             }
             else if (Input.held && dragged != null && dragged.activeInHierarchy)
             {
-                dragged.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+                dragged.SendMessage("OnMouseDrag", null, false);
             }
             Input.wasHeld = Input.held;
         }

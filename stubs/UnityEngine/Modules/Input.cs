@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public static int touchCount => touchList.Length;
 
-        public static Touch[] touches => (Touch[])touchList.Clone();
-
         public static Touch GetTouch(int index) { return touchList[index]; }
 
         /// <summary>Only the left button (0) is known: held while the host says so.</summary>
@@ -61,8 +59,8 @@ namespace UnityEngine
     }
 
     /// <summary>The stage of a touch.</summary>
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     /// <summary>The keys the scripts read.</summary>
-    public enum KeyCode { None = 0, F = 102, Keypad0 = 256, Keypad1 = 257, Keypad2 = 258 }
+    public enum KeyCode { F = 102, Keypad0 = 256, Keypad1 = 257, Keypad2 = 258 }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>Raycasts against the world bounds of enabled colliders on active objects.</summary>
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2);
+        const int DefaultRaycastLayers = ~(1 << 2);
         static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo); }
@@ -23,7 +23,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.IntersectRay(ray, out float d) && d >= 0f && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d) };
                 }
             }
             return hitInfo.collider != null;
@@ -47,14 +47,14 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds))
                     {
-                        now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                        now.Add(a.id < b.id ? (a, b) : (b, a));
                     }
                 }
             }
             foreach (var (a, b) in now.Where(p => !overlaps.Contains(p)).ToList())
             {
-                a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
-                b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+                a.gameObject.SendMessage("OnTriggerEnter", b, false);
+                b.gameObject.SendMessage("OnTriggerEnter", a, false);
             }
             overlaps = now;
         }
@@ -67,7 +67,6 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public float distance { get; set; }
     }
 
     /// <summary>A set of layers; built-in names plus the user layers the host named.</summary>
@@ -77,14 +76,14 @@ namespace UnityEngine
         internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
         internal static readonly Dictionary<int, string> userLayers = new Dictionary<int, string>();
 
-        public int value;
+        internal int value;
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
 
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 
         /// <summary>The layer's index, or -1 for an unknown name.</summary>
-        public static int NameToLayer(string layerName)
+        static int NameToLayer(string layerName)
         {
             int i = Array.IndexOf(names, layerName);
             return i >= 0 ? i : userLayers.Where(p => p.Value == layerName).Select(p => p.Key).DefaultIfEmpty(-1).First();
@@ -133,17 +132,15 @@ namespace UnityEngine
     /// <summary>A box collider.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override Bounds LocalBounds => new Bounds(center, size);
+        internal override Bounds LocalBounds => new Bounds(Vector3.zero, size);
     }
 
     /// <summary>A sphere collider (its bounding box).</summary>
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
-        internal override Bounds LocalBounds => new Bounds(center, Vector3.one * (2f * radius));
+        internal override Bounds LocalBounds => new Bounds(Vector3.zero, Vector3.one * (2f * radius));
     }
 
     /// <summary>A mesh collider, bounded by its MeshFilter's mesh.</summary>

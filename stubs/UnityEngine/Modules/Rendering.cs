@@ -2,7 +2,7 @@
 namespace UnityEngine.Rendering
 {
     /// <summary>Whether a renderer casts shadows.</summary>
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { Off, On }
 }
 
 namespace UnityEngine

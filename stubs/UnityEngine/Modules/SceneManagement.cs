@@ -9,7 +9,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         internal string scene;
-        internal SceneManagement.LoadSceneMode mode;
         public bool allowSceneActivation { get; set; } = true;
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
@@ -18,8 +17,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    /// <summary>How a scene is loaded.</summary>
-    public enum LoadSceneMode { Single, Additive }
+    /// <summary>How a scene is loaded: only Single, replacing the open scene.</summary>
+    public enum LoadSceneMode { Single }
 
     /// <summary>Loads scenes by name: a Single load, at the end of the frame, destroys every object not kept by DontDestroyOnLoad and runs the scene's builder.</summary>
     public static class SceneManager
@@ -28,11 +27,11 @@ namespace UnityEngine.SceneManagement
         static readonly List<AsyncOperation> loading = new List<AsyncOperation>();
         static AsyncOperation pending;
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Load(sceneName, mode, true); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { pending = Load(sceneName) ?? pending; }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            AsyncOperation op = Load(sceneName, mode, false);
+            AsyncOperation op = Load(sceneName);
             if (op != null)
             {
                 loading.Add(op);
@@ -40,39 +39,14 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        static AsyncOperation Load(string name, LoadSceneMode mode, bool now)
+        static AsyncOperation Load(string name)
         {
             if (!builders.ContainsKey(name))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
                 return null;
             }
-            var op = new AsyncOperation { scene = name, mode = mode };
-            if (now)
-            {
-                Activate(op);
-            }
-            return op;
-        }
-
-        static void Activate(AsyncOperation op)
-        {
-            op.progress = 0.9f;
-            if (op.mode == LoadSceneMode.Additive)
-            {
-                Build(op);
-            }
-            else
-            {
-                pending = op;
-            }
-        }
-
-        static void Build(AsyncOperation op)
-        {
-            builders[op.scene]();
-            op.progress = 1f;
-            op.isDone = true;
+            return new AsyncOperation { scene = name };
         }
 
         /// <summary>Frame start: async loads reach 0.9, and are activated once allowSceneActivation is true.</summary>
@@ -87,7 +61,7 @@ namespace UnityEngine.SceneManagement
                 else if (op.allowSceneActivation)
                 {
                     loading.Remove(op);
-                    Activate(op);
+                    pending = op;
                 }
             }
         }
@@ -103,7 +77,9 @@ namespace UnityEngine.SceneManagement
                 {
                     EngineHost.DestroyNow(g);
                 }
-                Build(op);
+                builders[op.scene]();
+                op.progress = 1f;
+                op.isDone = true;
             }
         }
 

@@ -30,7 +30,7 @@ namespace UnityEngine.UI
     /// <summary>A coloured UI element.</summary>
     public class Graphic : MonoBehaviour
     {
-        public Color color { get; set; } = Color.white;
+        public Color color { get; set; } = new Color { a = 1f };
     }
 
     /// <summary>UI text.</summary>
