@@ -195,6 +195,11 @@ public class StoryGameTests : EngineTest
         Assert.InRange(marker.localPosition.y, 1.09f, 1.41f);
         Assert.NotEqual(markerTurn, marker.localRotation);
         Assert.Equal(ShadowCastingMode.Off, Find("Windmill0").GetComponent<MeshRenderer>().shadowCastingMode);
+        MaterialSwapperScript swapper = Find("Terreno_Final").GetComponent<MaterialSwapperScript>();
+        swapper.ChangeToLow();
+        Assert.Same(swapper.materialLow, swapper.GetComponent<Renderer>().materials[0]);
+        swapper.ChangeToHigh();
+        Assert.Same(swapper.materialHigh, swapper.GetComponent<Renderer>().materials[0]);
 
         Find("FreeRiverOverlay").GetComponent<OverlayScript>().Show();
         Do("camera 30 5 -20 0 0", "wait 0.1");
