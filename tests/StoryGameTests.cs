@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Scripts;
 using CALLAVEL;
 using UnityEngine;
@@ -218,6 +219,21 @@ public class StoryGameTests : EngineTest
         Quaternion compassAt = compass.rotation;
         Do("camera 45 2 -55 0 0", "drag 562 1218 800 1218 1");
         Assert.NotEqual(compassAt, compass.rotation);
+    }
+
+    /// <summary>Responsive texts and objects follow the screen: the iOS player keeps the iPad layout, a small Android screen takes the phone's.</summary>
+    [Theory]
+    [InlineData(RuntimePlatform.IPhonePlayer, 40, "FrameIPad")]
+    [InlineData(RuntimePlatform.Android, 28, "FrameIPhone")]
+    public void ResponsiveElementsFollowTheScreen(RuntimePlatform platform, int size, string frame)
+    {
+        EngineHost.SetPlatform(platform);
+        EngineHost.LoadScene("Welcome");
+        Wait(0.1f);
+        Find("LaunchManager").GetComponent<LaunchManagerScript>().GlobalLayerScript.ChangeAppLifecycleState(AppLifecycleState.ABOUT);
+        Wait(0.1f);
+        Assert.Equal(size, Find("AboutLayer/Title").GetComponent<UnityEngine.UI.Text>().fontSize);
+        Assert.Equal(new[] { frame }, Find("AboutLayer/Frame").transform.Cast<Transform>().Where(f => f.gameObject.activeSelf).Select(f => f.name));
     }
 
     /// <summary>Steps 1-4 weigh 15, step 5 weighs 20, items 2.5 truncated; completed only at exactly 100.</summary>
