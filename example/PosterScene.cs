@@ -17,7 +17,7 @@ using UnityEngine.XR.iOS;
 public static class PosterScene
 {
     /// <summary>The name of the poster that the image anchor waits for.</summary>
-    public const string PosterImage = "FreeRiversPoster";
+    public const string PosterImage = "RiverPoster";
 
     const int Layers = 3;
 
