@@ -52,53 +52,17 @@ public class PosterTests : EngineTest
 
     static void Press(string path)
     {
-        GameObject go = Go(path);
-        Assert.True(go.activeInHierarchy, path + " is not shown");
-        if (go.GetComponent<Button>() != null)
-        {
-            go.GetComponent<Button>().onClick.Invoke();
-        }
-        else
-        {
-            go.GetComponent<Toggle>().isOn = !go.GetComponent<Toggle>().isOn;
-        }
+        Assert.True(Go(path).activeInHierarchy, path + " is not shown");
+        Do("press " + path);
     }
 
-    static void Key(KeyCode key)
-    {
-        EngineHost.PressKey(key);
-        EngineHost.Step(Dt);
-    }
+    static void Key(KeyCode key) => Do("key " + key);
 
-    static void Drag(Vector2 from, Vector2 to, int frames = 10)
-    {
-        for (int i = 0; i <= frames; i++)
-        {
-            EngineHost.SetMouse(Vector2.Lerp(from, to, (float)i / frames), true);
-            EngineHost.Step(Dt);
-        }
-        EngineHost.SetMouse(to, false);
-        EngineHost.Step(Dt);
-    }
+    static void Drag(Vector2 from, Vector2 to) => Do(FormattableString.Invariant($"drag {from.x} {from.y} {to.x} {to.y} 0.34"));
 
-    static void Tap(Vector2 at) => Drag(at, at, 1);
+    static void Tap(Vector2 at) => Do(FormattableString.Invariant($"tap {at.x} {at.y}"));
 
-    static void Pinch(Vector2 c, float from, float to, float degrees, int frames = 10)
-    {
-        Vector2[] last = null;
-        for (int i = 0; i <= frames + 1; i++)
-        {
-            float t = Math.Min(1f, (float)i / frames), a = degrees * t * Mathf.Deg2Rad, d = (from + (to - from) * t) / 2f;
-            Vector2 off = new Vector2(Mathf.Cos(a) * d, Mathf.Sin(a) * d);
-            Vector2[] p = { c - off, c + off };
-            TouchPhase phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
-            EngineHost.SetTouches(Enumerable.Range(0, 2).Select(k => new Touch { fingerId = k, position = p[k], deltaPosition = last == null ? Vector2.zero : p[k] - last[k], phase = phase }).ToArray());
-            EngineHost.Step(Dt);
-            last = p;
-        }
-        EngineHost.SetTouches();
-        EngineHost.Step(Dt);
-    }
+    static void Pinch(Vector2 c, float from, float to, float degrees) => Do(FormattableString.Invariant($"pinch {c.x} {c.y} {from} {to} {degrees} 0.34"));
 
     void Place(bool tutorialSeen = true)
     {
