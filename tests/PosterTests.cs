@@ -16,9 +16,8 @@ public class PosterTests : EngineTest
 
     static AppManager App => UnityEngine.Object.FindObjectOfType<AppManager>();
     static UIManager UI => UnityEngine.Object.FindObjectOfType<UIManager>();
-    static GameObject Go(string path) => Program.Find(path);
-    static T Get<T>(string path) where T : Component => Go(path).GetComponent<T>();
-    static Transform MainObject => Go("AR/MainObjectAnchor/MainObject").transform;
+    static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
+    static Transform MainObject => Find("AR/MainObjectAnchor/MainObject").transform;
     static bool Shown(string path) => Get<CanvasGroup>(path).alpha == 1 && Get<CanvasGroup>(path).interactable;
     static bool Hidden(string path) => Get<CanvasGroup>(path).alpha == 0 && !Get<CanvasGroup>(path).interactable;
     static Vector2 Screen(Vector3 world) => Camera.main.WorldToScreenPoint(world);
@@ -52,7 +51,7 @@ public class PosterTests : EngineTest
 
     static void Press(string path)
     {
-        Assert.True(Go(path).activeInHierarchy, path + " is not shown");
+        Assert.True(Find(path).activeInHierarchy, path + " is not shown");
         Do("press " + path);
     }
 
@@ -97,13 +96,13 @@ public class PosterTests : EngineTest
         Wait(1.5f);
         Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
         Assert.True(Shown("Canvas/ScanningPanel") && Hidden("Canvas/IntroPanel"));
-        Assert.True(Go("Particles/ParticlesNear").activeSelf);
+        Assert.True(Find("Particles/ParticlesNear").activeSelf);
 
         Surface(Floor);
         Wait(1.5f);
         Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
         Assert.True(Shown("Canvas/PositioningPanel"));
-        Assert.False(Go("Particles/ParticlesNear").activeSelf);
+        Assert.False(Find("Particles/ParticlesNear").activeSelf);
 
         Press("PositioningPanel/DoneButton");
         Wait(1.5f);
@@ -123,12 +122,12 @@ public class PosterTests : EngineTest
     {
         Load();
         Wait(4.5f);
-        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Assert.False(Find("AR/MainObjectAnchor").activeSelf);
         Surface(new Vector3(0.5f, -0.2f, 2));
-        Assert.True(Go("AR/MainObjectAnchor").activeSelf);
+        Assert.True(Find("AR/MainObjectAnchor").activeSelf);
         Assert.Equal(new Vector3(0.5f, -0.2f, 2), MainObject.position);
         Assert.Same(MainObject.GetComponent<ARMainObject>(), UnityEngine.Object.FindObjectOfType<ObjectRegistryManager>().arMainObject);
-        Assert.True(Go("Canvas/SquaresPanel/RepositionButton").activeSelf);
+        Assert.True(Find("Canvas/SquaresPanel/RepositionButton").activeSelf);
     }
 
     [Fact]
@@ -150,7 +149,7 @@ public class PosterTests : EngineTest
         Load();
         Wait(4.5f);
         Surface(Floor);
-        Transform fish = Go("Content/Fish").transform;
+        Transform fish = Find("Content/Fish").transform;
         Wait(1f);
         Assert.InRange(fish.localScale.x, 0.3f, 0.7f);
         Wait(1.2f);
@@ -160,21 +159,21 @@ public class PosterTests : EngineTest
         Wait(1.5f);
         Assert.Contains("ON CLICK OUT OF PROXIMITY", log.ToString());
         Assert.Equal("Fish", Get<Text>("InfoWindow/Title").text);
-        Assert.NotNull(Go("Content/Models/fish(Clone)"));
+        Assert.NotNull(Find("Content/Models/fish(Clone)"));
 
         Tap(Screen(fish.position));
         Tap(Screen(fish.position));
         Wait(1f);
-        Assert.Null(Go("Content/Models").transform.Cast<Transform>().FirstOrDefault());
+        Assert.Null(Find("Content/Models").transform.Cast<Transform>().FirstOrDefault());
         Assert.True(Hidden("Canvas/InfoWindow"));
 
         Camera.main.transform.position = fish.position + new Vector3(0, 0.1f, -0.2f);
         Wait(0.1f);
-        Assert.True(Go("Fish/Label").activeSelf);
+        Assert.True(Find("Fish/Label").activeSelf);
         Camera.main.transform.position = new Vector3(0, 1, 0);
         Camera.main.transform.rotation = Quaternion.Euler(-80, 0, 0);
         Wait(0.1f);
-        Assert.False(Go("Fish/Label").activeSelf);
+        Assert.False(Find("Fish/Label").activeSelf);
         Assert.Contains("ON OUT SCREEN", log.ToString());
     }
 
@@ -208,7 +207,7 @@ public class PosterTests : EngineTest
     public void ModelsSwapWithScaleTweensFromKeypadAndClear()
     {
         EnterCustomizing();
-        Transform parent = Go("Content/Models").transform;
+        Transform parent = Find("Content/Models").transform;
         Assert.Equal("dam(Clone)", parent.GetChild(0).name);
 
         Key(KeyCode.Keypad2);
@@ -258,12 +257,12 @@ public class PosterTests : EngineTest
         Wait(4.5f);
         Surface(Floor);
         Assert.Equal(Vector3.zero, MainObject.localScale);
-        Assert.True(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.True(Find("MainObject/FloorIndicator").activeSelf);
         Wait(0.9f);
         Assert.Equal(Vector3.one, MainObject.localScale);
 
         Press("SquaresPanel/HideObjectButton");
-        Assert.False(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.False(Find("MainObject/FloorIndicator").activeSelf);
         Assert.True(MainObject.GetComponent<ARMainObject>().isDonePositioning);
         Wait(0.65f);
         Assert.InRange(MainObject.localScale.x, 0.01f, 0.99f);
@@ -309,7 +308,7 @@ public class PosterTests : EngineTest
         Wait(1.5f);
         Assert.True(Get<Toggle>("LayersPlane/Layer2Buttons/ModelToggle").isOn);
         Assert.False(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
-        Assert.Equal("windmill(Clone)", Go("Content/Models").transform.GetChild(0).name);
+        Assert.Equal("windmill(Clone)", Find("Content/Models").transform.GetChild(0).name);
         Assert.Equal("Wind turbine", Get<Text>("InfoWindow/Title").text);
     }
 
@@ -372,7 +371,7 @@ public class PosterTests : EngineTest
     {
         Load();
         Wait(4.5f);
-        Transform anchor = Go("AR/MainObjectImageAnchor").transform;
+        Transform anchor = Find("AR/MainObjectImageAnchor").transform;
         Image("OtherPoster", new Vector3(1, 0, 1));
         Assert.False(anchor.gameObject.activeSelf);
         Assert.Equal((int)GameStates.Scanning, App.currentStateIndex);
@@ -382,13 +381,13 @@ public class PosterTests : EngineTest
         Assert.Equal(new Vector3(0, 0.2f, 1.5f), anchor.position);
         Assert.Equal(90, anchor.eulerAngles.y, 3);
         Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
-        Assert.False(Go("SquaresPanel/RepositionButton").activeSelf || Go("SquaresPanel/RepositionSeparator").activeSelf || Go("SquaresPanel/ScaleButton").activeSelf);
+        Assert.False(Find("SquaresPanel/RepositionButton").activeSelf || Find("SquaresPanel/RepositionSeparator").activeSelf || Find("SquaresPanel/ScaleButton").activeSelf);
 
         Image(PosterScene.PosterImage, new Vector3(0.1f, 0.2f, 1.4f), false);
         Image("OtherPoster", new Vector3(1, 0, 1), false);
         Assert.Equal(new Vector3(0.1f, 0.2f, 1.4f), anchor.position);
         Surface(Floor);
-        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Assert.False(Find("AR/MainObjectAnchor").activeSelf);
         Wait(1.5f);
         Assert.Equal("dam(Clone)", anchor.Find("MainObject/Models").GetChild(0).name);
         Pinch(Screen(anchor.position), 200, 400, 45);
@@ -401,13 +400,13 @@ public class PosterTests : EngineTest
         Load();
         Wait(4.5f);
         Surface(new Vector3(0, 1, 3), false);
-        Assert.False(Go("AR/MainObjectAnchor").activeSelf);
+        Assert.False(Find("AR/MainObjectAnchor").activeSelf);
         Surface(Floor);
         Surface(new Vector3(1, 0, 2));
         Image(PosterScene.PosterImage, new Vector3(0, 0.2f, 1.5f));
         Assert.Equal(Floor, MainObject.position);
-        Assert.False(Go("AR/MainObjectImageAnchor").activeSelf);
-        Assert.True(Go("SquaresPanel/RepositionButton").activeSelf);
+        Assert.False(Find("AR/MainObjectImageAnchor").activeSelf);
+        Assert.True(Find("SquaresPanel/RepositionButton").activeSelf);
     }
 
     // AppManager's states: the tutorial once per install, F finishing a scan only after a detection, repositioning back to main.
@@ -450,14 +449,14 @@ public class PosterTests : EngineTest
         Press("SquaresPanel/RepositionButton");
         Wait(1.5f);
         Assert.Equal((int)GameStates.Positioning, App.currentStateIndex);
-        Assert.True(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.True(Find("MainObject/FloorIndicator").activeSelf);
         Assert.True(Hidden("Canvas/LayersPlane"));
         Assert.False(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
 
         Press("PositioningPanel/DoneButton");
         Wait(1.5f);
         Assert.Equal((int)GameStates.Customizing, App.currentStateIndex);
-        Assert.False(Go("MainObject/FloorIndicator").activeSelf);
+        Assert.False(Find("MainObject/FloorIndicator").activeSelf);
         Assert.True(Shown("Canvas/LayersPlane"));
     }
 
@@ -472,7 +471,7 @@ public class PosterTests : EngineTest
         EngineHost.SetPlatform(platform);
         Load();
         Press("SquaresPanel/MenuButton");
-        Assert.Equal(new[] { menu }, new[] { "LargeMenu", "SmallMenu", "XMenu" }.Where(m => Go("Canvas/" + m).activeSelf));
+        Assert.Equal(new[] { menu }, new[] { "LargeMenu", "SmallMenu", "XMenu" }.Where(m => Find("Canvas/" + m).activeSelf));
     }
 
     [Fact]
@@ -483,19 +482,19 @@ public class PosterTests : EngineTest
         Press("XMenu/PrivacyButton");
         Assert.Contains("OpenURL: https://www.conservation-org.example/pages/privacy-policy", log.ToString());
         Press("XMenu/CloseButton");
-        Assert.False(Go("Canvas/XMenu").activeSelf);
+        Assert.False(Find("Canvas/XMenu").activeSelf);
         Press("SquaresPanel/MenuButton");
         Press("XMenu/BackButton");
         Wait(0.1f);
-        Assert.NotNull(Go("LaunchManager"));
-        Assert.Null(Go("Managers"));
+        Assert.NotNull(Find("LaunchManager"));
+        Assert.Null(Find("Managers"));
     }
 
     [Fact]
     public void RealSizeAndAnimationTogglesScaleTheContentAndHideTheAnimations()
     {
         Place();
-        Transform content = Go("MainObject/Content").transform;
+        Transform content = Find("MainObject/Content").transform;
         Assert.Equal(Vector3.one * 0.5f, content.localScale);
         Press("SquaresPanel/ScaleButton");
         Wait(0.6f);
@@ -505,8 +504,8 @@ public class PosterTests : EngineTest
         Assert.Equal(Vector3.one * 0.5f, content.localScale);
 
         Press("SquaresPanel/AnimationToggle");
-        Assert.False(Go("Content/Animations").activeSelf);
+        Assert.False(Find("Content/Animations").activeSelf);
         Press("SquaresPanel/AnimationToggle");
-        Assert.True(Go("Content/Animations").activeSelf);
+        Assert.True(Find("Content/Animations").activeSelf);
     }
 }

@@ -17,8 +17,7 @@ public class StoryGameTests : EngineTest
 
     static StoryLayerScript Story(StoryStep step = StoryStep.Step1)
     {
-        PlayerPrefs.SetInt("has_completed_tutorial", 1);
-        ReachStory();
+        ReachStory(true);
         StoryLayerScript story = Find("StoryLayer").GetComponent<StoryLayerScript>();
         if (step != StoryStep.Step1)
         {
@@ -50,11 +49,6 @@ public class StoryGameTests : EngineTest
         {
             story.menuCollectionSteps[i].CollectionStepCollected();
         }
-    }
-
-    static bool Active(string path)
-    {
-        return Find(path).activeInHierarchy;
     }
 
     static CanoeController Canoe()

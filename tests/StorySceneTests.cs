@@ -13,8 +13,6 @@ public class StorySceneTests : EngineTest
 {
     const string EnglishLoading = "Put on your headphones and follow a river from the mountains to the sea.";
 
-    static bool Shown(string path) => Find(path).activeInHierarchy;
-
     void NoErrors() => Assert.DoesNotContain("error:", log.ToString());
 
     static StoryLayerScript Story => Find("StoryLayer").GetComponent<StoryLayerScript>();
@@ -24,18 +22,6 @@ public class StorySceneTests : EngineTest
         EngineHost.SetPlatform(platform);
         EngineHost.LoadScene("Welcome");
         Wait(1);
-    }
-
-    static void ReachPositioning()
-    {
-        EngineHost.LoadScene("Welcome");
-        Do("wait 1", "press LoadingLayer/ButtonGetIt", "surface 0 0 0", "wait 3");
-    }
-
-    static void ReachStoryAsReturningUser()
-    {
-        PlayerPrefs.SetInt("has_completed_tutorial", 1);
-        ReachStory();
     }
 
     static void LookAndTap(int x, float seconds)
@@ -48,10 +34,10 @@ public class StorySceneTests : EngineTest
     public void AndroidLaunchUsesThePhoneLayerThinsTreesAndScalesButtons()
     {
         Launch(RuntimePlatform.Android);
-        Assert.True(Shown("UIGlobalLayer_iPhone"));
+        Assert.True(Active("UIGlobalLayer_iPhone"));
         Assert.False(Find("UIGlobalLayer_iPhoneX").activeSelf);
         Assert.False(Find("Birds").activeSelf);
-        Assert.True(Shown("AR Root"));
+        Assert.True(Active("AR Root"));
         Assert.False(Find("EditorCamera").activeSelf);
         Assert.Equal(800f, Find("Main Camera").GetComponent<Camera>().farClipPlane);
         foreach (string tag in new[] { "Tree", "Aveto", "Palm" })
@@ -71,12 +57,12 @@ public class StorySceneTests : EngineTest
     {
         Launch(RuntimePlatform.OSXEditor);
         Assert.False(Find("AR Root").activeSelf);
-        Assert.True(Shown("EditorCamera"));
-        Assert.True(Shown("UIGlobalLayer_iPhoneX"));
+        Assert.True(Active("EditorCamera"));
+        Assert.True(Active("UIGlobalLayer_iPhoneX"));
         Do("press LoadingLayer/ButtonGetIt", "wait 2.5");
-        Assert.True(Shown("PositioningLayer"));
+        Assert.True(Active("PositioningLayer"));
         Wait(5.5f);
-        Assert.True(Shown("Steps/Tutorial/FirstScreen"));
+        Assert.True(Active("Steps/Tutorial/FirstScreen"));
         NoErrors();
     }
 
@@ -191,10 +177,10 @@ public class StorySceneTests : EngineTest
         Assert.True(voice.isPlaying);
         Assert.Equal("VoiceOverIntro", voice.clip.name);
         Wait(27);
-        Assert.True(Shown("LoadingLayer"));
+        Assert.True(Active("LoadingLayer"));
         Wait(1);
-        Assert.False(Shown("LoadingLayer"));
-        Assert.True(Shown("LookingForSurfaceLayer"));
+        Assert.False(Active("LoadingLayer"));
+        Assert.True(Active("LookingForSurfaceLayer"));
         Assert.Equal("GreatPlainsPart1", Find("MusicManager").GetComponent<AudioSource>().clip.name);
     }
 
@@ -204,28 +190,28 @@ public class StorySceneTests : EngineTest
     {
         ReachPositioning();
         Wait(30);
-        Assert.True(Shown("PositioningLayer"));
-        Assert.False(Shown("LookingForSurfaceLayer"));
+        Assert.True(Active("PositioningLayer"));
+        Assert.False(Active("LookingForSurfaceLayer"));
     }
 
     // Job 4: info screens, and back in game the story carries on.
     [Fact]
     public void InfoScreensLeadOneToTheNextAndBackToTheStory()
     {
-        ReachStoryAsReturningUser();
+        ReachStory(true);
         Do("press HamburguerLayer/ButtonMenu", "press MenuLayer/ButtonAbout");
         foreach (string layer in new[] { "AboutLayer", "CameraLayer", "SurfaceLayer", "DistanceLayer", "MovingLayer" })
         {
-            Assert.True(Shown(layer));
+            Assert.True(Active(layer));
             Do("wait 3");
-            Assert.True(Shown(layer));
+            Assert.True(Active(layer));
             Do("press " + layer + "/ButtonReady");
-            Assert.False(Shown(layer));
+            Assert.False(Active(layer));
         }
-        Assert.True(Shown("LookingForSurfaceLayer"));
+        Assert.True(Active("LookingForSurfaceLayer"));
         Do("surface 1 0 0", "wait 3", "press PositioningLayer/ButtonOk");
         Assert.Equal(StoryStep.Step1, Story.CurrentStoryStepEnum);
-        Assert.True(Shown("Steps/Step1/FirstScreen"));
+        Assert.True(Active("Steps/Step1/FirstScreen"));
         NoErrors();
     }
 
@@ -236,14 +222,14 @@ public class StorySceneTests : EngineTest
         PlayerPrefs.SetInt("has_completed_tutorial", 1);
         Launch(RuntimePlatform.OSXEditor);
         Do("press LoadingLayer/ButtonGetIt", "wait 8", "press HamburguerLayer/ButtonMenu", "press MenuLayer/ButtonAbout", "wait 5");
-        Assert.True(Shown("AboutLayer"));
+        Assert.True(Active("AboutLayer"));
         Do("press AboutLayer/ButtonReady");
         foreach (string layer in new[] { "CameraLayer", "SurfaceLayer", "DistanceLayer", "MovingLayer", "LookingForSurfaceLayer" })
         {
-            Assert.True(Shown(layer));
+            Assert.True(Active(layer));
             Wait(2.1f);
         }
-        Assert.True(Shown("PositioningLayer"));
+        Assert.True(Active("PositioningLayer"));
         NoErrors();
     }
 
@@ -253,10 +239,10 @@ public class StorySceneTests : EngineTest
     {
         Launch(RuntimePlatform.IPhonePlayer);
         Do("press LoadingLayer/ButtonGetIt", "wait 1");
-        Assert.True(Shown("LookingForSurfaceLayer/Hint1"));
+        Assert.True(Active("LookingForSurfaceLayer/Hint1"));
         Do("surface 0 0 0");
-        Assert.True(Shown("PositioningLayer"));
-        Assert.False(Shown("LookingForSurfaceLayer"));
+        Assert.True(Active("PositioningLayer"));
+        Assert.False(Active("LookingForSurfaceLayer"));
         Assert.True(Planes.Single().activeSelf);
     }
 
@@ -273,7 +259,7 @@ public class StorySceneTests : EngineTest
         {
             Wait(at[i] - now);
             now = at[i];
-            Assert.Equal(expected[i], new[] { "Hint1", "Hint2", "Hint3" }.Single(h => Shown("LookingForSurfaceLayer/" + h)));
+            Assert.Equal(expected[i], new[] { "Hint1", "Hint2", "Hint3" }.Single(h => Active("LookingForSurfaceLayer/" + h)));
         }
     }
 
@@ -285,14 +271,14 @@ public class StorySceneTests : EngineTest
     {
         Launch(RuntimePlatform.IPhonePlayer);
         Do("surface 0 0 0");
-        Assert.True(Shown("LoadingLayer"));
+        Assert.True(Active("LoadingLayer"));
         Assert.False(Planes.Single().activeSelf);
         Do("press LoadingLayer/ButtonGetIt");
         Assert.True(Planes.Single().activeSelf);
-        Assert.True(Shown("LookingForSurfaceLayer"));
+        Assert.True(Active("LookingForSurfaceLayer"));
         Do("surface 2 0 0", "wait 3", "press PositioningLayer/ButtonOk", "surface 4 0 0");
-        Assert.True(Shown("StoryLayer"));
-        Assert.False(Shown("PositioningLayer"));
+        Assert.True(Active("StoryLayer"));
+        Assert.False(Active("PositioningLayer"));
         Assert.All(Planes, p => Assert.False(p.activeSelf));
     }
 
@@ -301,8 +287,8 @@ public class StorySceneTests : EngineTest
     public void PositioningPlacesDragsTurnsAndConfirms()
     {
         ReachPositioning();
-        Assert.True(Shown("PositioningLayer/ButtonOk"));
-        Assert.True(Shown("MainObject"));
+        Assert.True(Active("PositioningLayer/ButtonOk"));
+        Assert.True(Active("MainObject"));
         Transform root = Find("AR Root").transform;
         Vector3 position = root.position;
         Do("drag 562 1218 700 1300 1");
@@ -310,8 +296,8 @@ public class StorySceneTests : EngineTest
         Do("pinch 562 1218 300 500 30 1");
         Assert.InRange(root.eulerAngles.y, 328f, 332f);
         Do("press PositioningLayer/ButtonOk", "wait 1");
-        Assert.False(Shown("PositioningLayer"));
-        Assert.True(Shown("Steps/Tutorial/FirstScreen"));
+        Assert.False(Active("PositioningLayer"));
+        Assert.True(Active("Steps/Tutorial/FirstScreen"));
         NoErrors();
     }
 
@@ -332,13 +318,13 @@ public class StorySceneTests : EngineTest
     public void PositioningHintsFollowTheUser()
     {
         ReachPositioning();
-        Assert.True(Shown("PositioningLayer/TouchToMove"));
+        Assert.True(Active("PositioningLayer/TouchToMove"));
         Do("drag 562 1218 600 1250 0.3", "wait 1");
-        Assert.False(Shown("PositioningLayer/TouchToMove"));
+        Assert.False(Active("PositioningLayer/TouchToMove"));
         Do("wait 3");
-        Assert.True(Shown("PositioningLayer/PinchToResize"));
+        Assert.True(Active("PositioningLayer/PinchToResize"));
         Do("pinch 562 1218 300 320 0 0.3", "wait 1");
-        Assert.False(Shown("PositioningLayer/PinchToResize"));
+        Assert.False(Active("PositioningLayer/PinchToResize"));
     }
 
     // Job 7: the tutorial and steps 1 to 4.
@@ -347,7 +333,7 @@ public class StorySceneTests : EngineTest
     {
         ReachStory();
         LookAndTap(-44, 0);
-        Assert.True(Shown("Steps/Tutorial/SecondScreen"));
+        Assert.True(Active("Steps/Tutorial/SecondScreen"));
         Do("press StoryLayer/Steps/ButtonGetIt", "press StoryLayer/Steps/ButtonGetIt");
         LookAndTap(-36, 0);
         Assert.Equal("1/8", Text("YourCollection/Counter"));
@@ -375,13 +361,13 @@ public class StorySceneTests : EngineTest
         ReachStory();
         Assert.Equal(0.35f, Find("HamburguerLayer").GetComponent<CanvasGroup>().alpha);
         Do("camera 200 15 -20 0 0", "wait 0.5");
-        Assert.True(Shown("Tutorial/FirstScreen/HintNotVisible"));
-        Assert.False(Shown("Tutorial/FirstScreen/HintVisible"));
+        Assert.True(Active("Tutorial/FirstScreen/HintNotVisible"));
+        Assert.False(Active("Tutorial/FirstScreen/HintVisible"));
         Do("camera -44 15 -20 0 0", "wait 1");
-        Assert.True(Shown("Tutorial/FirstScreen/HintVisible"));
-        Assert.False(Shown("Tutorial/FirstScreen/HintNotVisible"));
+        Assert.True(Active("Tutorial/FirstScreen/HintVisible"));
+        Assert.False(Active("Tutorial/FirstScreen/HintNotVisible"));
         Do("press StoryLayer/Steps/ButtonActivate");
-        Assert.True(Shown("Steps/Tutorial/SecondScreen"));
+        Assert.True(Active("Steps/Tutorial/SecondScreen"));
         NoErrors();
     }
 
@@ -389,11 +375,11 @@ public class StorySceneTests : EngineTest
     [Fact]
     public void ReturningUserStartsAtStepOne()
     {
-        ReachStoryAsReturningUser();
+        ReachStory(true);
         Assert.Equal(StoryStep.Step1, Story.CurrentStoryStepEnum);
         Assert.False(GlobalVariables.IS_ON_TUTORIAL);
-        Assert.True(Shown("Steps/Step1/FirstScreen"));
-        Assert.False(Shown("Steps/Tutorial/FirstScreen"));
+        Assert.True(Active("Steps/Step1/FirstScreen"));
+        Assert.False(Active("Steps/Tutorial/FirstScreen"));
         Assert.Equal("Chapter 1: The water journey", Story.StoryStepTitle.text);
     }
 
@@ -410,11 +396,11 @@ public class StorySceneTests : EngineTest
             Do("press StoryLayer/Steps/ButtonSpecialStep2");
             Assert.Equal(StoryStep.Step2, Story.CurrentStoryStepEnum);
             Story.GoToStep(StoryStep.Step4);
-            Assert.True(Shown("Steps/Step4/RightDamScreen"));
+            Assert.True(Active("Steps/Step4/RightDamScreen"));
             Story.NextStep();
             Assert.Equal(StoryStep.Finished, Story.CurrentStoryStepEnum);
-            Assert.True(Shown("Steps/Step6/DataMapScreen"));
-            Assert.False(Shown("Steps/Step4/RightDamScreen"));
+            Assert.True(Active("Steps/Step6/DataMapScreen"));
+            Assert.False(Active("Steps/Step4/RightDamScreen"));
         }
         finally
         {

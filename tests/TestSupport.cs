@@ -54,16 +54,32 @@ public abstract class EngineTest : IDisposable
         return Program.Find(path);
     }
 
+    protected static bool Active(string path)
+    {
+        return Find(path).activeInHierarchy;
+    }
+
     protected static string Text(string path)
     {
         return Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
-    /// <summary>The story scene from its launch to the first screen of the story.</summary>
-    protected static void ReachStory()
+    /// <summary>The story scene from its launch to positioning.</summary>
+    protected static void ReachPositioning()
     {
         EngineHost.LoadScene("Welcome");
-        Do("wait 1", "press LoadingLayer/ButtonGetIt", "surface 0 0 0", "wait 3", "press PositioningLayer/ButtonOk", "wait 1");
+        Do("wait 1", "press LoadingLayer/ButtonGetIt", "surface 0 0 0", "wait 3");
+    }
+
+    /// <summary>The story scene from its launch to the first screen of the story (step 1 for a returning user).</summary>
+    protected static void ReachStory(bool returningUser = false)
+    {
+        if (returningUser)
+        {
+            PlayerPrefs.SetInt("has_completed_tutorial", 1);
+        }
+        ReachPositioning();
+        Do("press PositioningLayer/ButtonOk", "wait 1");
     }
 
     protected static T Add<T>(string name) where T : Component
