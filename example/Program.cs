@@ -160,7 +160,7 @@ public static class Program
         {
             return;
         }
-        if (!go.activeInHierarchy)
+        if (!go.activeInHierarchy || Blocked(go.transform))
         {
             Console.WriteLine("error: " + path + " is not shown");
         }
@@ -176,6 +176,13 @@ public static class Program
         {
             Console.WriteLine("error: no button or toggle at " + path);
         }
+    }
+
+    /// <summary>Whether a CanvasGroup on the object or above it stops clicks, as in the engine.</summary>
+    static bool Blocked(Transform t)
+    {
+        var group = t.GetComponent<CanvasGroup>();
+        return group != null && (!group.interactable || !group.blocksRaycasts) || t.parent != null && Blocked(t.parent);
     }
 
     static void Show(string path)

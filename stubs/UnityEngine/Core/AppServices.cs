@@ -92,8 +92,8 @@ namespace UnityEngine
         {
             get
             {
-                string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                string path = Path.Combine(root == "" ? Path.GetTempPath() : root, "UnityStandIn", Assembly.GetEntryAssembly()?.GetName().Name ?? "App");
+                string root = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+                string path = Path.Combine(root, "UnityStandIn", Assembly.GetEntryAssembly()?.GetName().Name ?? "App");
                 Directory.CreateDirectory(path);
                 return Path.Combine(path, "PlayerPrefs.txt");
             }
