@@ -56,7 +56,7 @@ public static class WelcomeScene
         Add<Camera>("Main Camera", ar.transform).gameObject.At(0, 0.4f, -0.7f, 30).tag = "MainCamera";
         Add<Camera>("EditorCamera", null).gameObject.At(0, 40, -70, 30).tag = "MainCamera";
         MeshBox("PlaneCollider", 8, new Vector3(0, 0, 0), new Vector3(200, 0, 200));
-        MeshBox("MainObjectCollider", 9, new Vector3(0, 5, 0), new Vector3(100, 10, 100));
+        MeshBox("MainObjectCollider", 9, new Vector3(0, 0, 0), new Vector3(100, 0, 100));
 
         BuildMainObject(launch);
         var markers = Obj("Markers", null);

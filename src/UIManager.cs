@@ -430,6 +430,11 @@ public class UIManager : ToolboxRegistrable {
     // Coroutines
     IEnumerator GoToPanelCoroutine(int panelIndex, bool overrideAppearance) {
         Debug.Log("GoToPanelCoroutine");
+        // wait for the current panel to finish transitioning
+        while (isTransitioning) {
+            yield return null;
+        }
+
         //hide the current panel and elements
         if (currentIndex != 100) {
             HidePanelAndElements(panels[currentIndex]);
@@ -440,11 +445,6 @@ public class UIManager : ToolboxRegistrable {
         currentIndex = panelIndex;
 
         yield return new WaitForSeconds(transitionDuration + .1f);
-
-        // wait for the current panel to finish transitioning
-        while (isTransitioning) {
-            yield return null;
-        }
 
         // show the next panel
         ShowPanelAndElements(panels[panelIndex], null, overrideAppearance);

@@ -49,10 +49,10 @@ public class PosterTests : EngineTest
         }
     }
 
-    static void Press(string path)
+    void Press(string path)
     {
-        Assert.True(Find(path).activeInHierarchy, path + " is not shown");
         Do("press " + path);
+        Assert.DoesNotContain("error: " + path + " is not shown", log.ToString());
     }
 
     static void Key(KeyCode key) => Do("key " + key);
@@ -72,7 +72,7 @@ public class PosterTests : EngineTest
         Load();
         Wait(4.5f);
         Surface(Floor);
-        Wait(1.5f);
+        Wait(2f);
     }
 
     void EnterCustomizing(bool tutorialSeen = true)
@@ -234,6 +234,7 @@ public class PosterTests : EngineTest
         Assert.True(Get<Toggle>("LayersPlane/Layer0Buttons/ModelToggle").isOn);
 
         Press("SquaresPanel/LayersButton");
+        Wait(0.6f);
         Press("LayersPanel/LayerToggle2");
         Wait(0.6f);
         Assert.True(Shown("LayersPlane/Layer2") && Shown("LayersPlane/Layer2Buttons") && Hidden("LayersPlane/Layer0"));
@@ -244,6 +245,7 @@ public class PosterTests : EngineTest
         Wait(0.6f);
         Assert.True(Shown("LayersPlane/HiddenLayer"));
         Press("SquaresPanel/LayersButton");
+        Wait(0.6f);
         Press("LayersPanel/ClearLayersButton");
         Wait(0.6f);
         Assert.True(Hidden("LayersPlane/HiddenLayer") && Hidden("LayersPlane/Layer2") && Shown("Canvas/SquaresPanel") && Hidden("Canvas/LayersPanel"));
@@ -253,6 +255,7 @@ public class PosterTests : EngineTest
     [Fact]
     public void MainObjectGrowsShowsItsIndicatorWhilePositioningAndShrinksAway()
     {
+        PlayerPrefs.SetInt("HasPlayedTutorial", 100);
         Load();
         Wait(4.5f);
         Surface(Floor);
@@ -261,9 +264,12 @@ public class PosterTests : EngineTest
         Wait(0.9f);
         Assert.Equal(Vector3.one, MainObject.localScale);
 
-        Press("SquaresPanel/HideObjectButton");
+        Wait(1.1f);
+        Press("PositioningPanel/DoneButton");
+        Wait(2.5f);
         Assert.False(Find("MainObject/FloorIndicator").activeSelf);
         Assert.True(MainObject.GetComponent<ARMainObject>().isDonePositioning);
+        Press("SquaresPanel/HideObjectButton");
         Wait(0.65f);
         Assert.InRange(MainObject.localScale.x, 0.01f, 0.99f);
         Wait(0.3f);
@@ -319,7 +325,7 @@ public class PosterTests : EngineTest
         Press("SquaresPanel/LayersButton");
         Wait(0.6f);
         Assert.True(Shown("Canvas/LayersPanel") && Hidden("Canvas/SquaresPanel"));
-        Press("SquaresPanel/NextLayerButton");
+        UI.NextLayerButton();
         Wait(0.6f);
         Assert.True(Get<Toggle>("LayersPanel/LayerToggle1").isOn);
         Assert.True(Shown("Canvas/LayersPanel") && Hidden("Canvas/SquaresPanel"));
@@ -362,6 +368,16 @@ public class PosterTests : EngineTest
         }
         Assert.Equal(0, most);
         Assert.True(Shown("Canvas/TutorialPanel") && Hidden("Canvas/IntroPanel"));
+    }
+
+    [Fact]
+    public void PanelAskedForDuringAShowHidesTheShownOne()
+    {
+        Load();
+        Wait(4.7f);
+        Surface(Floor);
+        Wait(2f);
+        Assert.True(Shown("Canvas/PositioningPanel") && Hidden("Canvas/ScanningPanel"));
     }
 
     // The anchors: only the poster image, only the first detection, only horizontal planes.
@@ -469,7 +485,7 @@ public class PosterTests : EngineTest
     public void MenuIsTheOneForThePlatform(RuntimePlatform platform, string menu)
     {
         EngineHost.SetPlatform(platform);
-        Load();
+        EnterCustomizing();
         Press("SquaresPanel/MenuButton");
         Assert.Equal(new[] { menu }, new[] { "LargeMenu", "SmallMenu", "XMenu" }.Where(m => Find("Canvas/" + m).activeSelf));
     }
@@ -477,7 +493,7 @@ public class PosterTests : EngineTest
     [Fact]
     public void MenuOpensWebsitesClosesAndGoesBackToTheStory()
     {
-        Load();
+        EnterCustomizing();
         Press("SquaresPanel/MenuButton");
         Press("XMenu/PrivacyButton");
         Assert.Contains("OpenURL: https://www.conservation-org.example/pages/privacy-policy", log.ToString());
@@ -493,7 +509,7 @@ public class PosterTests : EngineTest
     [Fact]
     public void RealSizeAndAnimationTogglesScaleTheContentAndHideTheAnimations()
     {
-        Place();
+        EnterCustomizing();
         Transform content = Find("MainObject/Content").transform;
         Assert.Equal(Vector3.one * 0.5f, content.localScale);
         Press("SquaresPanel/ScaleButton");

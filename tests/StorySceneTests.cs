@@ -291,7 +291,7 @@ public class StorySceneTests : EngineTest
         Assert.True(Active("MainObject"));
         Transform root = Find("AR Root").transform;
         Vector3 position = root.position;
-        Do("drag 562 1218 700 1300 1");
+        Do("drag 562 1000 700 1300 1");
         Assert.True(root.position.x < position.x && root.position.z < position.z);
         Do("pinch 562 1218 300 500 30 1");
         Assert.InRange(root.eulerAngles.y, 328f, 332f);
@@ -319,7 +319,7 @@ public class StorySceneTests : EngineTest
     {
         ReachPositioning();
         Assert.True(Active("PositioningLayer/TouchToMove"));
-        Do("drag 562 1218 600 1250 0.3", "wait 1");
+        Do("drag 562 1000 600 1250 0.3", "wait 1");
         Assert.False(Active("PositioningLayer/TouchToMove"));
         Do("wait 3");
         Assert.True(Active("PositioningLayer/PinchToResize"));
