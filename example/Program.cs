@@ -16,13 +16,14 @@ public static class Program
     const float Dt = 1f / 30f;
     static readonly HashSet<string> images = new HashSet<string>();
 
-    /// <summary>Names the user layers and registers the two scene builders.</summary>
+    /// <summary>Names the user layers and registers the scene builders.</summary>
     public static void RegisterScenes()
     {
         EngineHost.SetUserLayer(8, "PlaneCollider");
         EngineHost.SetUserLayer(9, "MainObjectCollider");
         EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
         EngineHost.RegisterScene("MainPosterScene", PosterScene.Build);
+        EngineHost.RegisterScene("Parts", PartsScene.Build);
     }
 
     public static void Main(string[] args)
@@ -112,6 +113,15 @@ public static class Program
             case "show":
                 Show(string.Join(" ", w.Skip(1)));
                 break;
+            case "send":
+                // As an animation event or a native plug-in calls a script.
+                Find(w[1])?.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+                break;
+            case "permission":
+                iOSCameraPermissionPlugin.authorizationStatus = w[1];
+                iOSCameraPermission.VerifyPermission(w[2], w[3]);
+                iOSCameraPermission.CheckAuthorizationStatus(w[2], w[3]);
+                break;
             default:
                 Console.WriteLine("error: unknown command: " + w[0]);
                 break;
@@ -194,8 +204,10 @@ public static class Program
         }
         var t = go.transform;
         string text = go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<TextMesh>() != null ? go.GetComponent<TextMesh>().text : null;
+        var material = go.GetComponent<Renderer>()?.materials.FirstOrDefault();
         Console.WriteLine(path + ": " + (go.activeInHierarchy ? "active" : go.activeSelf ? "inactive (parent)" : "inactive")
-            + (text != null ? " text=\"" + text + "\"" : "") + " position=" + t.position + " rotation=" + t.eulerAngles + " scale=" + t.localScale);
+            + (text != null ? " text=\"" + text + "\"" : "") + " position=" + t.position + " rotation=" + t.eulerAngles + " scale=" + t.localScale
+            + (material != null ? " material=" + material.name : ""));
     }
 
     /// <summary>
