@@ -188,6 +188,7 @@ public static class WelcomeScene
         var game = Add<GameController>("GameController", river.transform);
         game.riverGameScript = river;
         game.GameFinished.AddListener(score => river.CanoeAnimationFinished());
+        game.GameFinished.AddListener(score => canoe.StopGame());
         river.gameObject.SetActive(false);
         var splineCanoe = Add<CanoeScript>("SplineCanoe", s, typeof(splineMove));
         splineCanoe.Target = river.gameObject;
@@ -483,23 +484,4 @@ public static class WelcomeScene
     }
 
     static string Snake(string s) => string.Concat(s.Select((c, i) => (i > 0 && char.IsUpper(c) ? "_" : "") + char.ToLower(c)));
-}
-
-/// <summary>
-/// The canoe screen's steering pad: while a finger is down, how far it is from the screen's
-/// vertical centre line, from -1 (left) to 1 (right); 0 when it lifts.
-/// </summary>
-public class SteeringInput : MonoBehaviour
-{
-    public UnityEvent<float> changed = new UnityEvent<float>();
-    float value;
-
-    void Update()
-    {
-        float now = Input.GetMouseButton(0) ? Mathf.Clamp(Input.mousePosition.x / Screen.width * 2f - 1f, -1f, 1f) : 0f;
-        if (now != value)
-        {
-            changed.Invoke(value = now);
-        }
-    }
 }

@@ -76,6 +76,11 @@ public class StoryGameTests : EngineTest
         Assert.True(Active(Step6 + "DataMapScreen"));
         Assert.Equal("20%", Text("InGameLayer/Score/Percentage"));
         Assert.True(GlobalVariables.HAS_FINISHED_CANOE);
+
+        // A second ride, from the story menu, starts at the start with every flag again.
+        Do("press StoryLayer/Menu/MenuStep5", "camera 44 15 -20 0 0", "wait 0.5", "tap 562 1218", "press " + Step5 + "CanoeStartScreen/ButtonRide", "wait 14");
+        Assert.Equal("5/10", Text(Step5 + "CanoeScreen/Score"));
+        Assert.True(Active(Step5 + "CanoeResultScreen"));
     }
 
     [Fact]
@@ -139,9 +144,13 @@ public class StoryGameTests : EngineTest
     public void MenusRevisitDoneStepsAndTheHamburgerRepositionsOpensAboutAndRestarts()
     {
         StoryLayerScript story = Story();
+        story.menuStorySteps[1].FinishStep();
         story.menuStorySteps[2].FinishStep();
-        Do("press StoryLayer/Menu/MenuStep3");
+        Collect(story, 0, 1);
+        Do("press YourCollection/CardFish/ButtonClose", "press StoryLayer/Menu/MenuStep3");
         Assert.Equal(StoryStep.Step1, story.CurrentStoryStepEnum);
+        Do("press StoryLayer/Menu/MenuStep2", "press StoryLayer/Menu/MenuStep1");
+        Assert.Equal("32%", Text("InGameLayer/Score/Percentage"));
         Do("press StoryLayer/Menu/MenuStep2");
         Assert.True(Active("StoryLayer/Steps/Step2/EnergyDemandScreen"));
 
@@ -159,6 +168,8 @@ public class StoryGameTests : EngineTest
 
         Do("press HamburguerLayer/ButtonMenu", "press MenuLayer/ButtonRestart", "wait 1");
         Assert.True(Active("StoryLayer/Steps/Tutorial/FirstScreen"));
+        Assert.Equal("0%", Text("InGameLayer/Score/Percentage"));
+        Assert.Equal("0/8", Text("YourCollection/Counter"));
         Do("press HamburguerLayer/ButtonMenu");
         Assert.False(Active("MenuLayer"));
     }

@@ -194,11 +194,13 @@ public class StorySceneTests : EngineTest
         Assert.False(Active("LookingForSurfaceLayer"));
     }
 
-    // Job 4: info screens, and back in game the story carries on.
+    // Job 4: info screens, and back in game the story carries on; the surface hints start again from the first.
     [Fact]
     public void InfoScreensLeadOneToTheNextAndBackToTheStory()
     {
-        ReachStory(true);
+        PlayerPrefs.SetInt("has_completed_tutorial", 1);
+        Launch(RuntimePlatform.IPhonePlayer);
+        Do("press LoadingLayer/ButtonGetIt", "wait 13.5", "surface 0 0 0", "wait 3", "press PositioningLayer/ButtonOk", "wait 1");
         Do("press HamburguerLayer/ButtonMenu", "press MenuLayer/ButtonAbout");
         foreach (string layer in new[] { "AboutLayer", "CameraLayer", "SurfaceLayer", "DistanceLayer", "MovingLayer" })
         {
@@ -209,6 +211,8 @@ public class StorySceneTests : EngineTest
             Assert.False(Active(layer));
         }
         Assert.True(Active("LookingForSurfaceLayer"));
+        Do("wait 1");
+        Assert.Equal(new[] { "Hint1" }, new[] { "Hint1", "Hint2", "Hint3" }.Where(h => Active("LookingForSurfaceLayer/" + h)));
         Do("surface 1 0 0", "wait 3", "press PositioningLayer/ButtonOk");
         Assert.Equal(StoryStep.Step1, Story.CurrentStoryStepEnum);
         Assert.True(Active("Steps/Step1/FirstScreen"));
@@ -240,10 +244,12 @@ public class StorySceneTests : EngineTest
         Launch(RuntimePlatform.IPhonePlayer);
         Do("press LoadingLayer/ButtonGetIt", "wait 1");
         Assert.True(Active("LookingForSurfaceLayer/Hint1"));
-        Do("surface 0 0 0");
+        Do("surface 0 -0.2 0.5");
         Assert.True(Active("PositioningLayer"));
         Assert.False(Active("LookingForSurfaceLayer"));
         Assert.True(Planes.Single().activeSelf);
+        Do("wait 3");
+        Assert.True(Active("PositioningLayer/ButtonOk"));
     }
 
     // Hints: the first shows 12 s, the others 4 s, half a second apart, then round again.
@@ -369,6 +375,21 @@ public class StorySceneTests : EngineTest
         Do("press StoryLayer/Steps/ButtonActivate");
         Assert.True(Active("Steps/Tutorial/SecondScreen"));
         NoErrors();
+    }
+
+    // The farmer collected before the fifth screen shows its card there, and closing it goes on.
+    [Fact]
+    public void FarmerCollectedEarlyShowsItsCardOnTheFifthScreen()
+    {
+        ReachStory();
+        LookAndTap(-44, 0);
+        Do("camera -30 5 -20 0 0", "wait 0.5", "tap 562 1218", "press YourCollection/CardFarmer/ButtonClose", "press StoryLayer/Steps/ButtonGetIt");
+        Assert.True(Active("Steps/Tutorial/FourthScreen"));
+        LookAndTap(-36, 0);
+        Assert.True(Active("YourCollection/CardFarmer/ButtonClose"));
+        Do("press YourCollection/CardFarmer/ButtonClose");
+        Assert.True(Active("StoryLayer/Steps/ButtonSpecialStep1"));
+        Assert.Equal("1/8", Text("YourCollection/Counter"));
     }
 
     // Returning users skip the tutorial.

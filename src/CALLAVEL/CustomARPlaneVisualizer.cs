@@ -53,7 +53,7 @@ namespace CALLAVEL
             // A child of the AR root, so it moves with the session when the ARController aligns it.
             GameObject plane = new GameObject("ARPlane " + boundedPlane.id);
             plane.layer = planeLayer;
-            plane.transform.parent = transform;
+            plane.transform.SetParent(transform, false);
             plane.transform.localPosition = boundedPlane.center;
             // Extents are half the surface's width and depth.
             plane.AddComponent<BoxCollider>().size = new Vector3(boundedPlane.extents.x * 2f, 0f, boundedPlane.extents.y * 2f);

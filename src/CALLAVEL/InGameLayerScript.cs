@@ -20,12 +20,12 @@ namespace CALLAVEL
         }
 
         /// <summary>
-        /// Called when step 1 begins: the game proper starts from a zero score.
+        /// Called when step 1 begins, also from the story menu; the score starts over only where
+        /// the story does.
         /// </summary>
         public void StartGame()
         {
             Show();
-            scoreScript.ResetScore();
         }
     }
 }

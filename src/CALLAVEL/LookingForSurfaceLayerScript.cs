@@ -20,10 +20,28 @@ namespace CALLAVEL
         {
         }
 
-        void Start()
+        /// <summary>
+        /// Each time the layer is shown, the cycle starts again from the first hint.
+        /// </summary>
+        void OnEnable()
         {
             _currentHint = 0;
             StartCoroutine(ShowHint());
+        }
+
+        /// <summary>
+        /// Hiding the layer stops the cycle, so a hint that is showing goes at once and none is left
+        /// from this time.
+        /// </summary>
+        void OnDisable()
+        {
+            foreach (AppearingElement hint in hints)
+            {
+                if (hint.gameObject.activeSelf)
+                {
+                    hint.Disappear(false);
+                }
+            }
         }
 
         private IEnumerator ShowHint()

@@ -41,12 +41,17 @@ namespace CALLAVEL
         }
 
         /// <summary>
-        /// Held taps call this every frame, so only the first call collects.
+        /// Held taps call this every frame, so only the first call collects; a later call shows
+        /// the card of the collected item when it is not shown.
         /// </summary>
         public void CollectionStepCollected()
         {
             if (IsCollected)
             {
+                if (!collectionStepScript.IsVisible)
+                {
+                    collectionStepScript.Show(this, false);
+                }
                 return;
             }
 
@@ -56,8 +61,6 @@ namespace CALLAVEL
             YourCollectionScript yourCollectionScript = GameObject.Find("YourCollection").GetComponent<YourCollectionScript>();
             yourCollectionScript.Refresh();
 
-            // Set from the count rather than added to, so an item collected before the score was
-            // last reset (the tutorial's farmer) counts again from the next item on.
             ScoreScript scoreScript = GameObject.Find("StoryLayer").GetComponent<StoryLayerScript>().inGameLayerScript.scoreScript;
             scoreScript.CollectionStepsCompleted = yourCollectionScript.CollectionCount;
             scoreScript.UpdateScore();

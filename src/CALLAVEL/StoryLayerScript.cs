@@ -63,7 +63,8 @@ namespace CALLAVEL
         }
 
         /// <summary>
-        /// Clears every step, menu entry, collection hover and overlay so a restart begins blank.
+        /// Clears every step, menu entry, collection hover and overlay, the score and the collection
+        /// count, so a restart begins blank.
         /// </summary>
         private void ResetAll()
         {
@@ -88,6 +89,9 @@ namespace CALLAVEL
             {
                 overlayScript.Hide();
             }
+
+            inGameLayerScript.scoreScript.ResetScore();
+            GameObject.Find("YourCollection").GetComponent<YourCollectionScript>().Refresh();
         }
 
         /// <summary>
