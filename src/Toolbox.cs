@@ -52,7 +52,7 @@ public class Toolbox
         }
         set
         {
-            _instance = Instance;
+            _instance = value;
         }
     }
 
@@ -72,10 +72,9 @@ public class Toolbox
     public T GetToolboxComponent<T>() where T : MonoBehaviour
     {
         Object component;
-        // Lookup uses the short type name, while registration keys use GetType().ToString(), the
-        // full name. A component is found only when its exact type has no namespace, and a
-        // subclass is not found through its base type.
-        components.TryGetValue(typeof(T).Name, out component);
+        // Lookup uses the same full type name as registration, so a subclass is not found through
+        // its base type.
+        components.TryGetValue(typeof(T).ToString(), out component);
 
         // A missing entry is logged and null is returned, so callers must handle null.
         if (component == null)
@@ -111,9 +110,8 @@ public class Toolbox
     /// <param name="component">The component being deregistered.</param>
     public void DeregisterToolboxComponent(MonoBehaviour component)
     {
-        // Removal goes by type name only, so disabling any instance of the type removes whichever
-        // one is registered.
-        if (components.ContainsKey(component.GetType().ToString()))
+        // Only the registered instance removes the entry; a refused second instance leaves it.
+        if (components.ContainsKey(component.GetType().ToString()) && components[component.GetType().ToString()] == component)
         {
             components.Remove(component.GetType().ToString());
             if (debugMode) { Debug.Log("Component " + component.GetType().ToString() + " was removed successfully from the toolbox"); }

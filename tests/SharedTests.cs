@@ -44,7 +44,9 @@ public class SharedTests : EngineTest
     public void ToolboxRegistersWhileEnabledAndKeepsOneComponentPerType()
     {
         ObjectRegistryManager registry = Add<ObjectRegistryManager>("Registry");
-        Add<ObjectRegistryManager>("Another");
+        ObjectRegistryManager another = Add<ObjectRegistryManager>("Another");
+        Assert.Same(registry, Toolbox.Instance.GetToolboxComponent<ObjectRegistryManager>());
+        another.enabled = false;
         Assert.Same(registry, Toolbox.Instance.GetToolboxComponent<ObjectRegistryManager>());
 
         registry.enabled = false;
@@ -56,10 +58,10 @@ public class SharedTests : EngineTest
     }
 
     [Fact]
-    public void ToolboxFindsNoComponentWhoseTypeHasANamespace()
+    public void ToolboxFindsAComponentWhoseTypeHasANamespace()
     {
-        Add<GoogleARCore.ScanningState>("Scanning");
-        Assert.Null(Toolbox.Instance.GetToolboxComponent<GoogleARCore.ScanningState>());
+        GoogleARCore.ScanningState scanning = Add<GoogleARCore.ScanningState>("Scanning");
+        Assert.Same(scanning, Toolbox.Instance.GetToolboxComponent<GoogleARCore.ScanningState>());
     }
 
     [Fact]

@@ -62,10 +62,11 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
         private RotationProperties _rotation;
 
         /// <summary>
-        /// Holds only the most recently started job. StopShake kills this one, and its completion
-        /// decides whether a finished event is raised.
+        /// The running position and rotation jobs. StopShake kills both, and each one's completion
+        /// decides whether its finished event is raised.
         /// </summary>
         private Job _job;
+        private Job _positionJob;
 
         #region properties
 
@@ -185,18 +186,20 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
         {
             if (_job != null)
                 _job.Kill();
+            if (_positionJob != null)
+                _positionJob.Kill();
         }
 
         public void StartShakePosition()
         {
-			_job = Job.Make(DoShakePosition ());
-			_job.jobComplete += OnShakePositionFinished;
+			_positionJob = Job.Make(DoShakePosition ());
+			_positionJob.jobComplete += OnShakePositionFinished;
         }
 
         public void StartShakePosition(Vector3Interval magnitudeInterval, FloatInterval durationInterval, AnimationCurve positionCurve)
         {
-			_job = Job.Make(DoShakePosition(magnitudeInterval,durationInterval,positionCurve));
-			_job.jobComplete += OnShakePositionFinished;
+			_positionJob = Job.Make(DoShakePosition(magnitudeInterval,durationInterval,positionCurve));
+			_positionJob.jobComplete += OnShakePositionFinished;
         }
 
         public void StartShakeRotation()
