@@ -300,6 +300,7 @@ public static class WelcomeScene
         steps.buttonActivate = Appearing(Btn("ButtonActivate", steps.transform, "button_activate", () => steps.ButtonActivateClicked(null)), false);
         steps.buttonGetIt = Appearing(Btn("ButtonGetIt", steps.transform, "button_get_it", () => steps.ButtonGetItClicked(null)), false);
         steps.buttonGetIt.gameObject.AddComponent<AndroidUIElementScript>().ScalePosition = true;
+        steps.buttonGetIt.transform.localPosition = new Vector3(0f, 150f, 0f);
         var special = Enumerable.Range(1, 5).Select(i => Appearing(Btn("ButtonSpecialStep" + i, steps.transform, "button_special_step" + i, () => steps.ButtonGetItClicked(null)), false)).ToArray();
         steps.buttonSpecialStep1 = special[0];
         steps.buttonSpecialStep2 = special[1];

@@ -126,6 +126,24 @@ public class StoryGameTests : EngineTest
         Assert.True(Find("CollectionMarkerDam").GetComponent<Renderer>().enabled);
     }
 
+    /// <summary>An item may have no marker, and an element no collection step; both take taps.</summary>
+    [Fact]
+    public void ItemsWithoutAMarkerOrAStepAreTappedSafely()
+    {
+        StoryLayerScript story = Story();
+        Find("ItemFish").GetComponent<InteractiveElementScript>().SelectedCollectionMarker = null;
+        Find("ItemFarmer").GetComponent<InteractiveElementScript>().SelectedCollectionMarker = null;
+        Do("camera -42 5 -20 0 0", "wait 0.5", "tap 562 1218");
+        Assert.Equal("1/8", Text("YourCollection/Counter"));
+        Do("press YourCollection/CardFish/ButtonClose");
+        story.GoToStep(StoryStep.Finished);
+        Assert.True(Find("CollectionMarkerDam").GetComponent<Renderer>().enabled);
+
+        Find("ItemBird").GetComponent<InteractiveElementScript>().collectionStep = CollectionStep.NONE;
+        Do("camera -18 5 -20 0 0", "wait 0.5", "tap 562 1218");
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
     [Fact]
     public void ScoreReachesHundredWithEveryStepAndItem()
     {

@@ -48,6 +48,7 @@ public class StorySceneTests : EngineTest
         Do("press LoadingLayer/ButtonGetIt", "surface 0 0 0", "wait 3", "press PositioningLayer/ButtonOk", "wait 1");
         LookAndTap(-44, 0.5f);
         Assert.Equal(1.9f, Find("Steps/ButtonGetIt").transform.localScale.x, 3);
+        Assert.Equal(new Vector3(0f, 285f, 0f), Find("Steps/ButtonGetIt").GetComponent<RectTransform>().anchoredPosition3D);
         NoErrors();
     }
 
@@ -299,6 +300,15 @@ public class StorySceneTests : EngineTest
         Vector3 position = root.position;
         Do("drag 562 1000 700 1300 1");
         Assert.True(root.position.x < position.x && root.position.z < position.z);
+        // Held on past the horizon, where the ray misses both planes, the model stays put.
+        EngineHost.SetMouse(new Vector2(562, 1000), true);
+        Wait(0.1f);
+        EngineHost.SetMouse(new Vector2(562, 2430), true);
+        Wait(0.1f);
+        position = root.position;
+        Wait(0.3f);
+        EngineHost.SetMouse(new Vector2(562, 2430), false);
+        Assert.Equal(position, root.position);
         Do("pinch 562 1218 300 500 30 1");
         Assert.InRange(root.eulerAngles.y, 328f, 332f);
         Do("press PositioningLayer/ButtonOk", "wait 1");

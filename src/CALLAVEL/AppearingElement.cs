@@ -46,7 +46,7 @@ namespace CALLAVEL
 
                 if (Animation == AppearingAnimation.Fade || Animation == AppearingAnimation.TranslateAndFade)
                 {
-                    // The animated fade ends at Opacity; the instant path below sets alpha to 1.
+                    // The animated fade ends at Opacity, as does the instant path below.
                     iTween.ValueTo(gameObject, iTween.Hash("name", "AlphaUpdate", "from", 0, "to", Opacity, "oncomplete", "Appeared", "onupdate", "AlphaUpdate", "easetype", iTween.EaseType.easeOutExpo,
                         "time", animationDuration != 0 ? animationDuration : AnimationDuration, "delay", delay != 0 ? delay : Delay));
                 }
@@ -61,7 +61,7 @@ namespace CALLAVEL
 
                 if (Animation == AppearingAnimation.Fade || Animation == AppearingAnimation.TranslateAndFade)
                 {
-                    AlphaUpdate(1);
+                    AlphaUpdate(Opacity);
                 }
                 // Snaps to the visible position even for Fade alone.
                 Appeared();
@@ -177,7 +177,7 @@ namespace CALLAVEL
 
             // On the Android path the visible position is scaled: (100, 50, 0) at scale 0.5
             // becomes (50, 25, 0).
-            if (gameObject.GetComponent<AndroidUIElementScript>() != null && gameObject.GetComponent<AndroidUIElementScript>().ScalePosition && GlobalVariables.WE_ARE_TESTING_ANDROID)
+            if (gameObject.GetComponent<AndroidUIElementScript>() != null && gameObject.GetComponent<AndroidUIElementScript>().ScalePosition && (Application.platform == RuntimePlatform.Android || GlobalVariables.WE_ARE_TESTING_ANDROID))
             {
                 float scale = gameObject.GetComponent<AndroidUIElementScript>().GetScale();
                 tmpPosition = new Vector3(tmpPosition.x * scale, tmpPosition.y * scale, tmpPosition.z * scale);

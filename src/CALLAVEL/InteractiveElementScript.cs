@@ -74,8 +74,7 @@ namespace CALLAVEL
                 return _isCollected;
             }
 
-            // Setting true logs an analytics event and hides the marker each time, so
-            // SelectedCollectionMarker must be assigned.
+            // Setting true logs an analytics event and hides the marker, if any, each time.
             set
             {
                 _isCollected = value;
@@ -83,7 +82,8 @@ namespace CALLAVEL
                 if (_isCollected)
                 {
                     AnalyticsScript.LogEvent("Collection_Item_Collected", "collectionStep", collectionStep.ToString());
-                    SelectedCollectionMarker.Hide();
+                    if (SelectedCollectionMarker != null)
+                        SelectedCollectionMarker.Hide();
                 }
             }
         }
@@ -194,10 +194,11 @@ namespace CALLAVEL
                 {
                     if (hit.collider != null)
                     {
-                        if (hit.collider.name == this.gameObject.name)
+                        // An element without a collection step has no entry to collect.
+                        if (hit.collider.name == this.gameObject.name && collectionStep != CollectionStep.NONE)
                         {
                             // The steps list is zero-based and the steps start at one, e.g. step 3
-                            // uses index 2; NONE would give a negative index.
+                            // uses index 2.
                             GameObject.Find("StoryLayer").GetComponent<StoryLayerScript>().menuCollectionSteps[(int)collectionStep - 1].CollectionStepCollected();
                         }
                     }

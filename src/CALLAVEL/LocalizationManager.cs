@@ -72,6 +72,7 @@ namespace CALLAVEL {
                     // wait
                 }
                 dataAsJson = www.text;
+                www.Dispose();
             }
             else if (File.Exists(filePath)) {
                 dataAsJson = File.ReadAllText(filePath);

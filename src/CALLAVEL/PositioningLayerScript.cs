@@ -260,8 +260,13 @@ namespace CALLAVEL
             }
             else
             {
-                // Falls back to the plane collider when the ray misses detected planes.
+                // Falls back to the plane collider when the ray misses detected planes; a miss of
+                // both leaves the model where it is.
                 hitPoint = GetPlaneColliderHitPoint(ray);
+                if (hitPoint == Vector3.zero)
+                {
+                    return;
+                }
             }
 
             m_ARController.pointOfInterest = this.m_LevelGeometry.transform.position + offset;

@@ -216,7 +216,7 @@ namespace CALLAVEL
         {
             for (int i = 0; i < menuCollectionSteps.Length; i++)
             {
-                if (!menuCollectionSteps[i].interactiveElementScript.IsCollected)
+                if (!menuCollectionSteps[i].interactiveElementScript.IsCollected && menuCollectionSteps[i].interactiveElementScript.SelectedCollectionMarker != null)
                 {
                     menuCollectionSteps[i].interactiveElementScript.SelectedCollectionMarker.VisibleAlways = true;
                 }

@@ -202,8 +202,8 @@ namespace Assets.Scripts
 		/// </summary>
 		public void ResetCanoe()
 		{
-            // boat back to initial position
-            transform.position = _initialPosition.position;
+            // boat back to initial position; warped, as the agent would pull a moved transform back
+            _navMeshAgent.Warp(_initialPosition.position);
 
             // show all flags again
             foreach (FlagBehavior flag in flags)

@@ -203,8 +203,8 @@ namespace UnityEngine
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
     }
 
-    /// <summary>Reads a local path or file:// address at once; text and isDone.</summary>
-    public class WWW
+    /// <summary>Reads a local path or file:// address at once; text and isDone; Dispose holds nothing to release.</summary>
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -215,5 +215,7 @@ namespace UnityEngine
         public string text { get; }
 
         public bool isDone { get { return true; } }
+
+        public void Dispose() { }
     }
 }

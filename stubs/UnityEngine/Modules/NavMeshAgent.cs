@@ -21,6 +21,13 @@ namespace UnityEngine.AI
             transform.position += offset;
         }
 
+        /// <summary>Puts the agent at the position at once.</summary>
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            return true;
+        }
+
         void Update()
         {
             Vector3 to = (destination ?? transform.position) - transform.position;
