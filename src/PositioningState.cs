@@ -25,7 +25,7 @@ public class PositioningState : GameState {
     public override void EnterState() {
         uiManager.GoToPanel(2, true);
         
-        ARMainObject arMainObject = objectRegistryManager.arMainObject.GetComponent<ARMainObject>();
+        ARMainObject arMainObject = objectRegistryManager.arMainObject != null ? objectRegistryManager.arMainObject.GetComponent<ARMainObject>() : null;
         
         if (arMainObject != null) {
             arMainObject.StartPositioning();
@@ -37,7 +37,7 @@ public class PositioningState : GameState {
     public override void ExitState() {
         // Looked up again on exit rather than cached, so it uses whatever object is registered at
         // that moment.
-        ARMainObject arMainObject = objectRegistryManager.arMainObject.GetComponent<ARMainObject>();
+        ARMainObject arMainObject = objectRegistryManager.arMainObject != null ? objectRegistryManager.arMainObject.GetComponent<ARMainObject>() : null;
 
         if (arMainObject != null) {
             arMainObject.StopPositioning();

@@ -476,6 +476,21 @@ public class PosterTests : EngineTest
         Assert.True(Shown("Canvas/LayersPlane"));
     }
 
+    [Fact]
+    public void RepositioningAfterTheObjectIsHiddenReturnsToMain()
+    {
+        EnterCustomizing();
+        Press("SquaresPanel/HideObjectButton");
+        Wait(1f);
+        Press("SquaresPanel/RepositionButton");
+        Wait(1.5f);
+        Assert.True(Shown("Canvas/PositioningPanel"));
+        Press("PositioningPanel/DoneButton");
+        Wait(1.5f);
+        Assert.Equal((int)GameStates.Customizing, App.currentStateIndex);
+        Assert.Contains("Error: Could not find AR Main object", log.ToString());
+    }
+
     // The menu for the platform, its links and the way back; the real-size and animation toggles.
 
     [Theory]
