@@ -38,8 +38,9 @@ public class ARMainObject : RegistrableObject
 
         gameObject.SetActive(true);
 
-        // Reset to zero so every appearance grows from nothing, even after an interrupted
-        // Disappear.
+        // An interrupted Disappear's shrink is cancelled, so it does not deactivate the object, and
+        // the scale is reset to zero so every appearance grows from nothing.
+        LeanTween.cancel(gameObject);
         transform.localScale = Vector3.zero;
 
         LeanTween.scale(gameObject, Vector3.one, transitiontime).setEaseOutBack();

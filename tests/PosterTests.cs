@@ -277,6 +277,24 @@ public class PosterTests : EngineTest
         Assert.Null(UnityEngine.Object.FindObjectOfType<ObjectRegistryManager>().arMainObject);
     }
 
+    [Fact]
+    public void MainObjectEnabledAgainDuringItsShrinkStaysAndGrows()
+    {
+        Add<ObjectRegistryManager>("Registry");
+        GameObject main = new GameObject("MainObject");
+        main.SetActive(false);
+        typeof(ARMainObject).GetField("isImage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main.AddComponent<ARMainObject>(), true);
+        main.SetActive(true);
+        Wait(1f);
+        main.GetComponent<ARMainObject>().Disappear();
+        Wait(0.3f);
+        main.SetActive(false);
+        main.SetActive(true);
+        Wait(1f);
+        Assert.True(main.activeSelf);
+        Assert.Equal(Vector3.one, main.transform.localScale);
+    }
+
     // InputManager: the drag only in the main state and clamped around the placement; the pinch scale clamped.
 
     [Fact]

@@ -39,6 +39,15 @@ public static class LeanTween
         }
     }
 
+    /// <summary>Stops every tween of the object without completing them.</summary>
+    public static void cancel(GameObject gameObject)
+    {
+        if (runner != null)
+        {
+            runner.tweens.RemoveAll(t => t.target == gameObject);
+        }
+    }
+
     static LTDescr Add(UnityEngine.Object target, Vector3 from, Vector3 to, float time, Action<Vector3> set)
     {
         if (runner == null)
