@@ -241,15 +241,17 @@ public class ARInteractiveObject : MonoBehaviour
     }
 
     /// <summary>
-    /// As with proximity, events fire only on a change of state. The margin widens the accepted
+    /// As with proximity, events fire only on a change of state. The object is in screen when it is
+    /// in front of the camera and within the screen on both axes; the margin widens the accepted
     /// area by inScreenMargin pixels.
     /// </summary>
     private void HandleInScreen()
     {
         if (enableInScreen)
         {
-            if (Vector2.Distance(new Vector2(cameraToUse.WorldToScreenPoint(transform.position).x, 0), InputManager.screenCenter) < ((Screen.width / 2) + inScreenMargin) ||
-                Vector2.Distance(new Vector2(0, cameraToUse.WorldToScreenPoint(transform.position).y), InputManager.screenCenter) < ((Screen.height / 2) + inScreenMargin))
+            if (cameraToUse.WorldToScreenPoint(transform.position).z > 0 &&
+                Vector2.Distance(new Vector2(cameraToUse.WorldToScreenPoint(transform.position).x, InputManager.screenCenter.y), InputManager.screenCenter) < ((Screen.width / 2) + inScreenMargin) &&
+                Vector2.Distance(new Vector2(InputManager.screenCenter.x, cameraToUse.WorldToScreenPoint(transform.position).y), InputManager.screenCenter) < ((Screen.height / 2) + inScreenMargin))
             {
                 if (!isInScreen)
                 {

@@ -178,6 +178,23 @@ public class PosterTests : EngineTest
     }
 
     [Fact]
+    public void InScreenNeedsTheObjectOnTheScreenAlongBothAxes()
+    {
+        Place();
+        ARInteractiveObject fish = Get<ARInteractiveObject>("Content/Fish");
+        Camera.main.transform.position = fish.transform.position + new Vector3(0, 0, -1);
+        Camera.main.transform.rotation = Quaternion.Euler(0, 60, 0);
+        Wait(0.1f);
+        Assert.False(fish.isInScreen);
+        Camera.main.transform.rotation = Quaternion.identity;
+        Wait(0.1f);
+        Assert.True(fish.isInScreen);
+        Camera.main.transform.position = fish.transform.position + new Vector3(0, 0, 1);
+        Wait(0.1f);
+        Assert.False(fish.isInScreen);
+    }
+
+    [Fact]
     public void PanelsShowLayerTitlesInfoAndLayerIntro()
     {
         EnterCustomizing();
