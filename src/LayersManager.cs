@@ -149,7 +149,7 @@ public class LayersManager : ToolboxRegistrable
 
     public bool AreAllTogglesOff()
     {
-        bool areAllTogglesOff = false;
+        bool areAllTogglesOff = true;
 
         if (arSwitchManager.hasDetectedPlane)
         {
@@ -157,7 +157,7 @@ public class LayersManager : ToolboxRegistrable
             {
                 if (layersPlaneToggles[i].isOn)
                 {
-                    areAllTogglesOff = true;
+                    areAllTogglesOff = false;
                 }
             }
         }
@@ -168,7 +168,7 @@ public class LayersManager : ToolboxRegistrable
             {
                 if (layersImageToggles[i].isOn)
                 {
-                    areAllTogglesOff = true;
+                    areAllTogglesOff = false;
                 }
             }
         }

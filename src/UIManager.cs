@@ -239,14 +239,15 @@ public class UIManager : ToolboxRegistrable {
     }
 
     /// <summary>
-    /// Turning a toggle off closes the info window only while another toggle is still on.
+    /// Turning a toggle off closes the info window only once every toggle is off; while another
+    /// toggle is on, its ShowInfo swaps the window's content.
     /// </summary>
     public void TouchedModelToggle(Toggle toggle) {
         if (toggle.isOn) {
             lastToggle = toggle;
             TouchedModel(toggle.GetComponent<ToggleIndexIndicator>().index);
         } else {
-            if (!layersManager.AreAllTogglesOff()) {
+            if (layersManager.AreAllTogglesOff()) {
                 CloseInfoWindow(false);
             }
         }

@@ -270,6 +270,21 @@ public class PosterTests : EngineTest
     }
 
     [Fact]
+    public void InfoWindowClosesOnlyWhenTheLastModelToggleGoesOff()
+    {
+        EnterCustomizing();
+        LayersManager layers = UnityEngine.Object.FindObjectOfType<LayersManager>();
+        Press("SquaresPanel/NextLayerButton");
+        Wait(1.2f);
+        Assert.False(layers.AreAllTogglesOff());
+        Assert.True(Shown("Canvas/InfoWindow"));
+        Press("Layer1Buttons/ModelToggle");
+        Wait(0.6f);
+        Assert.True(layers.AreAllTogglesOff());
+        Assert.True(Hidden("Canvas/InfoWindow"));
+    }
+
+    [Fact]
     public void MainObjectGrowsShowsItsIndicatorWhilePositioningAndShrinksAway()
     {
         PlayerPrefs.SetInt("HasPlayedTutorial", 100);
