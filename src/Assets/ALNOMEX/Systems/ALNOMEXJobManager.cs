@@ -18,8 +18,7 @@ namespace Assets.ALNOMEX.Systems
 	                _instance = FindObjectOfType<ALNOMEXJobManager>();
 	                if (!_instance)
 	                {
-	                    GameObject obj = new GameObject("JobManager");
-						_instance = obj.AddComponent<ALNOMEXJobManager>();
+	                    _instance = new GameObject("JobManager").AddComponent<ALNOMEXJobManager>();
 	                }
 	            }
 

@@ -65,7 +65,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
         /// The running position and rotation jobs. StopShake kills both, and each one's completion
         /// decides whether its finished event is raised.
         /// </summary>
-        private Job _job;
+        private Job _rotationJob;
         private Job _positionJob;
 
         #region properties
@@ -161,7 +161,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
         }
 
         public void StartShake(Vector3Interval magnitudeIntervalPosition, FloatInterval durationIntervalPosition, AnimationCurve positionCurve,
-                                Vector3Interval magnitudeIntervalRotaion, FloatInterval durationIntervalRotaion, AnimationCurve rotationCurve,
+                                Vector3Interval magnitudeIntervalRotation, FloatInterval durationIntervalRotation, AnimationCurve rotationCurve,
                                 ShackeMode shakeMode)
         {
             StopShake();
@@ -172,11 +172,11 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
                     StartShakePosition(magnitudeIntervalPosition, durationIntervalPosition, positionCurve);
                     break;
                 case ShackeMode.Rotation:
-                    StartShakeRotation(magnitudeIntervalRotaion, durationIntervalRotaion, rotationCurve);
+                    StartShakeRotation(magnitudeIntervalRotation, durationIntervalRotation, rotationCurve);
                     break;
                 case ShackeMode.Both:
                     StartShakePosition(magnitudeIntervalPosition, durationIntervalPosition, positionCurve);
-                    StartShakeRotation(magnitudeIntervalRotaion, durationIntervalRotaion, rotationCurve);
+                    StartShakeRotation(magnitudeIntervalRotation, durationIntervalRotation, rotationCurve);
                     break;
             }
 
@@ -184,8 +184,8 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
         public void StopShake()
         {
-            if (_job != null)
-                _job.Kill();
+            if (_rotationJob != null)
+                _rotationJob.Kill();
             if (_positionJob != null)
                 _positionJob.Kill();
         }
@@ -204,14 +204,14 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
         public void StartShakeRotation()
 		{
-			_job = Job.Make(DoShakeRotation());
-			_job.jobComplete += OnShakeRotationFinished; 
+			_rotationJob = Job.Make(DoShakeRotation());
+			_rotationJob.jobComplete += OnShakeRotationFinished; 
         }
 
         public void StartShakeRotation(Vector3Interval magnitudeInterval, FloatInterval durationInterval, AnimationCurve rotationCurve)
         {
-			_job = Job.Make(DoShakeRotation(magnitudeInterval, durationInterval, rotationCurve));
-			_job.jobComplete += OnShakeRotationFinished; 
+			_rotationJob = Job.Make(DoShakeRotation(magnitudeInterval, durationInterval, rotationCurve));
+			_rotationJob.jobComplete += OnShakeRotationFinished; 
         }
 
 		#endregion
@@ -226,7 +226,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
 			// The rest pose is always the local origin, not the position before the shake, so the
 			// object always ends at local (0,0,0).
-			Vector3 originalPosition = new Vector3(0, 0, 0);
+			Vector3 restPosition = Vector3.zero;
 
 			// Duration is read on every check. Fixed uses min, RangedFixed draws once per interval
 			// and keeps that value across shakes, and RangedRandom draws anew on each read. A
@@ -238,14 +238,14 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 				elapsed += Time.deltaTime;          
 
 				float percentComplete = elapsed / _position.duration.GetValue();  
-				float increment = _position.curve.Evaluate(percentComplete);
+				float curveValue = _position.curve.Evaluate(percentComplete);
 
 				// Damper stays 1 while the curve value i is at most 0.5, then falls as 2 - 2i to 0
 				// at i = 1. For example, i = 0.75 gives 0.5. Curve values above 1 make it
 				// negative.
-				float damper = 1.0f - Mathf.Clamp(2.0f * increment - 1.0f, 0.0f, increment);
+				float damper = 1.0f - Mathf.Clamp(2.0f * curveValue - 1.0f, 0.0f, curveValue);
 
-				float x = originalPosition.x;
+				float x = restPosition.x;
 
 				if(_position.magnitude.GetValue().x > 0.0f)
 				{
@@ -255,7 +255,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					x *= _position.magnitude.GetValue().x * damper / 10;
 				}
 
-				float y = originalPosition.y;
+				float y = restPosition.y;
 
 				if(_position.magnitude.GetValue().y > 0.0f)
 				{
@@ -263,7 +263,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					y *= _position.magnitude.GetValue().y * damper / 10;
 				}
 
-				float z = originalPosition.z;
+				float z = restPosition.z;
 
 				if(_position.magnitude.GetValue().z > 0.0f)
 				{
@@ -278,7 +278,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
 			// Snaps back to the rest pose. The extra yield after it delays completion by one more
 			// frame.
-			transform.localPosition = originalPosition;
+			transform.localPosition = restPosition;
 
             yield return null;
 		}
@@ -293,18 +293,18 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
 			float elapsed = 0.0f;
 
-			Vector3 originalPosition = new Vector3(0, 0, 0);
+			Vector3 restPosition = Vector3.zero;
 
 			while (elapsed < durationInterval.GetValue())
 			{
 				elapsed += Time.deltaTime;          
 
 				float percentComplete = elapsed / durationInterval.GetValue();  
-				float increment = positionCurve.Evaluate(percentComplete);
+				float curveValue = positionCurve.Evaluate(percentComplete);
 
-				float damper = 1.0f - Mathf.Clamp(2.0f * increment - 1.0f, 0.0f, increment);
+				float damper = 1.0f - Mathf.Clamp(2.0f * curveValue - 1.0f, 0.0f, curveValue);
 
-				float x = originalPosition.x;
+				float x = restPosition.x;
 
 				if(magnitudeInterval.GetValue().x > 0.0f)
 				{
@@ -312,7 +312,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					x *= magnitudeInterval.GetValue().x * damper / 10;
 				}
 
-				float y = originalPosition.y;
+				float y = restPosition.y;
 
 				if(magnitudeInterval.GetValue().y > 0.0f)
 				{
@@ -320,7 +320,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					y *= magnitudeInterval.GetValue().y * damper / 10;
 				}
 
-				float z = originalPosition.z;
+				float z = restPosition.z;
 
 				if(magnitudeInterval.GetValue().z > 0.0f)
 				{
@@ -333,7 +333,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 				yield return null;
 			}
 
-			transform.localPosition = originalPosition;
+			transform.localPosition = restPosition;
 
 			yield return null;
 		}
@@ -346,7 +346,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
 			// Identity rotation. Its x, y and z components are 0, so an unshaken axis gets a 0
 			// degree angle.
-			Quaternion originalRotation = Quaternion.Euler(0,0,0);
+			Quaternion restRotation = Quaternion.identity;
 
 			while (elapsed < _rotation.duration.GetValue())
 			{
@@ -355,11 +355,11 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 				float percentComplete = elapsed / _rotation.duration.GetValue();  
 
 				// We want to reduce the shake from full power to 0 starting half way through
-				float increment = _rotation.curve.Evaluate(percentComplete);
+				float curveValue = _rotation.curve.Evaluate(percentComplete);
 
-				float damper = 1.0f - Mathf.Clamp(2.0f * increment - 1.0f, 0.0f, increment);
+				float damper = 1.0f - Mathf.Clamp(2.0f * curveValue - 1.0f, 0.0f, curveValue);
 
-				float x =  originalRotation.x;
+				float x =  restRotation.x;
 
 				if(_rotation.magnitude.GetValue().x > 0.0f)
 				{
@@ -369,7 +369,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					x *= _rotation.magnitude.GetValue().x * damper;
 				}
 
-				float y =  originalRotation.y;
+				float y =  restRotation.y;
 
 				if(_rotation.magnitude.GetValue().y > 0.0f)
 				{
@@ -377,7 +377,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 					y *= _rotation.magnitude.GetValue().y * damper;
 				}
 
-				float z =  originalRotation.z;
+				float z =  restRotation.z;
 
 				if(_rotation.magnitude.GetValue().z > 0.0f)
 				{
@@ -390,7 +390,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 				yield return null;
 			}
 
-			transform.localRotation = originalRotation;
+			transform.localRotation = restRotation;
 
 			yield return null;
 		}
@@ -405,7 +405,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
 
             float elapsed = 0.0f;
 
-            Quaternion originalRotation = Quaternion.Euler(0, 0, 0);
+            Quaternion restRotation = Quaternion.identity;
 
             while (elapsed < durationInterval.GetValue())
             {
@@ -414,11 +414,11 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
                 float percentComplete = elapsed / durationInterval.GetValue();
 
                 // We want to reduce the shake from full power to 0 starting half way through
-                float increment = rotationCurve.Evaluate(percentComplete);
+                float curveValue = rotationCurve.Evaluate(percentComplete);
 
-                float damper = 1.0f - Mathf.Clamp(2.0f * increment - 1.0f, 0.0f, increment);
+                float damper = 1.0f - Mathf.Clamp(2.0f * curveValue - 1.0f, 0.0f, curveValue);
 
-                float x = originalRotation.x;
+                float x = restRotation.x;
 
                 if (magnitudeInterval.GetValue().x > 0.0f)
                 {
@@ -426,7 +426,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
                     x *= magnitudeInterval.GetValue().x * damper;
                 }
 
-                float y = originalRotation.y;
+                float y = restRotation.y;
 
                 if (magnitudeInterval.GetValue().y > 0.0f)
                 {
@@ -434,7 +434,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
                     y *= magnitudeInterval.GetValue().y * damper;
                 }
 
-                float z = originalRotation.z;
+                float z = restRotation.z;
 
                 if (magnitudeInterval.GetValue().z > 0.0f)
                 {
@@ -447,7 +447,7 @@ namespace Assets.ALNOMEX.Systems.VisualEffects
                 yield return null;
             }
 
-            transform.localRotation = originalRotation;
+            transform.localRotation = restRotation;
 
             yield return null;
         }
