@@ -60,7 +60,7 @@ namespace Assets.Scripts
 
         private float _input;
 
-        private IEnumerator _myCorroutine;
+        private IEnumerator _speedBoostCoroutine;
 
         /// <summary>
         /// Reads and writes the NavMeshAgent speed directly, so it is only usable after Awake has
@@ -126,16 +126,16 @@ namespace Assets.Scripts
         {
             // Stop the running boost first so two coroutines never fight over Speed. The new boost
             // starts again from its full value.
-            if(_myCorroutine !=null)
+            if(_speedBoostCoroutine !=null)
             {
-                StopCoroutine(_myCorroutine);
-                _myCorroutine = DoIncreseSpeed(speed);
-                StartCoroutine(_myCorroutine);
+                StopCoroutine(_speedBoostCoroutine);
+                _speedBoostCoroutine = DoIncreseSpeed(speed);
+                StartCoroutine(_speedBoostCoroutine);
             }
             else
             {
-                _myCorroutine = DoIncreseSpeed(speed);
-                StartCoroutine(_myCorroutine);
+                _speedBoostCoroutine = DoIncreseSpeed(speed);
+                StartCoroutine(_speedBoostCoroutine);
             }
         }
 
