@@ -16,12 +16,12 @@ namespace CALLAVEL
         /// </summary>
         public float GetScale()
         {
-            var ret = CustomScale;
+            var scale = CustomScale;
             if (Screen.height > 1200)
             {
-                ret += 0.5f;
+                scale += 0.5f;
             }
-            return ret;
+            return scale;
         }
 
         // Use this for initialization

@@ -107,19 +107,19 @@ namespace CALLAVEL
             // Ratio 0 gives the hidden position and 1 the visible one. With hidden x 300, visible
             // x 0 and ratio 0.25, x becomes 225.
             var newX = _hiddenPosition.x - (ratio * (_hiddenPosition.x - _visiblePosition.x));
-            var newPositon3D = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
+            var anchoredPosition = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
 
-            newPositon3D.x = newX;
-            gameObject.GetComponent<RectTransform>().anchoredPosition3D = newPositon3D;
+            anchoredPosition.x = newX;
+            gameObject.GetComponent<RectTransform>().anchoredPosition3D = anchoredPosition;
         }
 
         private void PositionUpdateY(float ratio)
         {
             var newY = _hiddenPosition.y - (ratio * (_hiddenPosition.y - _visiblePosition.y));
-            var newPositon3D = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
+            var anchoredPosition = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
 
-            newPositon3D.y = newY;
-            gameObject.GetComponent<RectTransform>().anchoredPosition3D = newPositon3D;
+            anchoredPosition.y = newY;
+            gameObject.GetComponent<RectTransform>().anchoredPosition3D = anchoredPosition;
         }
 
         private void Appeared()
@@ -173,17 +173,17 @@ namespace CALLAVEL
 
         private Vector3 GetVisiblePosition()
         {
-            var tmpPosition = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
+            var visiblePosition = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
 
             // On the Android path the visible position is scaled: (100, 50, 0) at scale 0.5
             // becomes (50, 25, 0).
             if (gameObject.GetComponent<AndroidUIElementScript>() != null && gameObject.GetComponent<AndroidUIElementScript>().ScalePosition && (Application.platform == RuntimePlatform.Android || GlobalVariables.WE_ARE_TESTING_ANDROID))
             {
                 float scale = gameObject.GetComponent<AndroidUIElementScript>().GetScale();
-                tmpPosition = new Vector3(tmpPosition.x * scale, tmpPosition.y * scale, tmpPosition.z * scale);
+                visiblePosition = new Vector3(visiblePosition.x * scale, visiblePosition.y * scale, visiblePosition.z * scale);
             }
 
-            return tmpPosition;
+            return visiblePosition;
         }
 
         private Vector3 GetHiddenPosition()

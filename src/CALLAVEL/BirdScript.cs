@@ -60,13 +60,12 @@ namespace CALLAVEL
         //From limits, determine new target to bird chase.
         private Vector3 ResetTarget()
         {
-            Mesh colliderMesh = Limit.GetComponent<MeshFilter>().mesh;
-            Bounds b = colliderMesh.bounds;
+            Bounds bounds = Limit.GetComponent<MeshFilter>().mesh.bounds;
 
             // Half the Limit mesh's width, scaled by the Limit's own scale. For example, a mesh 10
             // wide at scale 0.5 gives x = 2.5, so targets land between -2.5 and 2.5.
-            float x = (b.size.x * Limit.localScale.x) * 0.5f;
-            float z = (b.size.z * Limit.localScale.z) * 0.5f;
+            float x = (bounds.size.x * Limit.localScale.x) * 0.5f;
+            float z = (bounds.size.z * Limit.localScale.z) * 0.5f;
 
             // Height stays within 0.2 of the height captured on the first update.
             return new Vector3(Random.Range(x, -x), Random.Range(targetY - 0.2f, targetY + 0.2f), Random.Range(z, -z));

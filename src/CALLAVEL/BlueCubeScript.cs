@@ -10,15 +10,15 @@ namespace CALLAVEL
     public class BlueCubeScript : MonoBehaviour
     {
         private AudioSource audioSource;
-        private InteractiveElementScript script;
+        private InteractiveElementScript interactiveElement;
 
         // Use this for initialization
         void Start()
         {
             //Need to set the necessary parameteres
-            script = gameObject.GetComponent<InteractiveElementScript>();
-            // The handler uses script and audioSource, which are both assigned here.
-            script.ElementVisibilityChanged += new EventHandler(ElementVisibilityChanged);
+            interactiveElement = gameObject.GetComponent<InteractiveElementScript>();
+            // The handler uses interactiveElement and audioSource, which are both assigned here.
+            interactiveElement.ElementVisibilityChanged += ElementVisibilityChanged;
             audioSource = gameObject.GetComponent<AudioSource>();
         }
 
@@ -33,7 +33,7 @@ namespace CALLAVEL
         {
             // The same event fires on gaining and on losing focus, so IsFocused decides which case
             // this is.
-            if(script.IsFocused)
+            if(interactiveElement.IsFocused)
             {
 
                 if(audioSource.isPlaying)
