@@ -36,7 +36,7 @@ namespace CALLAVEL
         /// <summary>
         /// Default Visual Pointer position
         /// </summary>
-        private Vector3 defaultPosition = new Vector3(0, 0, 0);
+        private Vector3 defaultPosition = Vector3.zero;
 
         /// <summary>
         /// Margin around selected element, based on AR pointer
@@ -167,16 +167,14 @@ namespace CALLAVEL
             }
 
             //Computing new position
-            Bounds bound = selectedElement.gameObject.GetComponent<Collider>().bounds;
+            Bounds bounds = selectedElement.gameObject.GetComponent<Collider>().bounds;
             // Needs a Collider on the element and a camera tagged MainCamera.
-            Vector3 position = Camera.main.WorldToScreenPoint(bound.center);
+            Vector3 screenPoint = Camera.main.WorldToScreenPoint(bounds.center);
 
             // Screen coordinates start at the bottom-left, and this turns them into an offset from
             // the screen centre. On a 1920x1080 screen, point (1200, 700) becomes (240, 160).
             // Depth is dropped.
-            Vector3 screenPosition = new Vector3(position.x - (Screen.width / 2), position.y - (Screen.height / 2), 0);
-
-            return screenPosition;
+            return new Vector3(screenPoint.x - (Screen.width / 2), screenPoint.y - (Screen.height / 2), 0);
         }
 
         /// <summary>

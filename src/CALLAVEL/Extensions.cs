@@ -19,9 +19,9 @@ namespace CALLAVEL
             if (p_image != null)
             {
                 // Color is a struct, so it must be copied, changed and assigned back.
-                Color __alpha = p_image.color;
-                __alpha.a = p_transparency;
-                p_image.color = __alpha;
+                Color color = p_image.color;
+                color.a = p_transparency;
+                p_image.color = color;
             }
         }
     }

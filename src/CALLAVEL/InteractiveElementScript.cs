@@ -29,11 +29,11 @@ namespace CALLAVEL
         {
             get
             {
-                LocalizedElement el = this.GetComponent<LocalizedElement>();
-                if (el == null)
+                LocalizedElement localizedElement = this.GetComponent<LocalizedElement>();
+                if (localizedElement == null)
                     return "null";
 
-                return el.GetLocalizedText();
+                return localizedElement.GetLocalizedText();
             }
         }
 
@@ -133,7 +133,7 @@ namespace CALLAVEL
         protected void CheckIfVisible()
         {
             // check if it's near enought (according to the minimumDistance var)
-            var distanceAreVisible = Vector3.Distance(Camera.main.transform.position, this.gameObject.transform.position) < minimumDistance;
+            var isNearEnough = Vector3.Distance(Camera.main.transform.position, this.gameObject.transform.position) < minimumDistance;
 
             // Distance is computed first, so this check runs only after the transform has been
             // read.
@@ -156,7 +156,7 @@ namespace CALLAVEL
             }
 
             // Focus needs both: close enough and the first object hit by the camera forward ray.
-            var shouldBeVisible = distanceAreVisible && objectCollided;
+            var shouldBeVisible = isNearEnough && objectCollided;
 
             if (shouldBeVisible != IsFocused)
                 IsFocused = shouldBeVisible;

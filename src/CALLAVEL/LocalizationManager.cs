@@ -19,8 +19,7 @@ namespace CALLAVEL {
         private string missingTextString = "Localized text not found";
 
         public SystemLanguage GetSystemLanguage() {
-            var systemLanguage = Application.systemLanguage;
-            return systemLanguage;
+            return Application.systemLanguage;
         }
 
         /// <summary>

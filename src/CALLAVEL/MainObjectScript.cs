@@ -1,5 +1,3 @@
-using CALLAVEL;
-
 using UnityEngine;
 
 namespace CALLAVEL
@@ -50,7 +48,7 @@ namespace CALLAVEL
 
         Vector3 ConvertToFlatPosition(Vector3 localPosition)
         {
-            return new Vector3(localPosition.x, localPosition.y, localPosition.z);
+            return localPosition;
         }
 
         public void StartPositioning()

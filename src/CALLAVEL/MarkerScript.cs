@@ -152,32 +152,27 @@ namespace CALLAVEL
     			}
     		}
 
-            // Distance
-            var toCenter = (Vector3.Distance(Camera.main.transform.position, gameObject.transform.position) < minimumDistance);
-
             // Camera looking at gameobject
             var looking = false;
             // Focus needs this marker to be the first collider on the camera's forward ray, so
             // anything in front of it blocks focus.
-            RaycastHit hit2;
+            RaycastHit forwardHit;
 
-            if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out hit2))
+            if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.forward, out forwardHit))
             {
-                if (hit2.collider != null)
+                if (forwardHit.collider != null)
                 {
-                    if (hit2.collider.name == gameObject.name)
+                    if (forwardHit.collider.name == gameObject.name)
                     {
                         looking = true;
                     }
                 }
             }
 
-            bool newFocusMode = looking;
-
             // The setter fires delegate callbacks, so it is assigned only when the value changes.
-            if (newFocusMode != HasFocus)
+            if (looking != HasFocus)
             {
-                HasFocus = newFocusMode;
+                HasFocus = looking;
             }
     	}
     }

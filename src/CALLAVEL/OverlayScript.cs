@@ -14,8 +14,8 @@ namespace CALLAVEL
             {
                 // Keeps the label's own height, so LookAt turns it only about the vertical axis
                 // toward the camera and never tilts it.
-                Vector3 tempVec = new Vector3(Camera.main.transform.position.x, this.transform.position.y, Camera.main.transform.position.z);
-                this.transform.LookAt(tempVec);
+                Vector3 lookTarget = new Vector3(Camera.main.transform.position.x, this.transform.position.y, Camera.main.transform.position.z);
+                this.transform.LookAt(lookTarget);
             }
         }
     }

@@ -24,7 +24,7 @@ namespace CALLAVEL
         // The controller that controls the surface points.
         public ARController m_ARController = null;
 
-        private Vector3 initialMousePosition;
+        private Vector3 screenCentre;
         private Vector3 offset = Vector3.zero;
 
         private bool isMoving;
@@ -89,7 +89,7 @@ namespace CALLAVEL
             }
 
             // Screen centre is the placement ray until the model is first shown.
-            initialMousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+            screenCentre = new Vector3(Screen.width / 2, Screen.height / 2, 0);
             isMoving = false;
 
             EnableColliders();
@@ -185,7 +185,7 @@ namespace CALLAVEL
                 }
                 else
                 {
-                    CheckRaycast(GetCamera().ScreenPointToRay(initialMousePosition));
+                    CheckRaycast(GetCamera().ScreenPointToRay(screenCentre));
                 }
                 return;
             }
@@ -316,14 +316,14 @@ namespace CALLAVEL
         /// </summary>
         void RotateAndScale()
         {
-            float scale = 0.0f;
+            float pinchDelta = 0.0f;
             Quaternion rotation = m_ARController.rotation;
             DetectTouchMovement.Calculate();
 
             // Respond to scale
             if (Mathf.Abs(DetectTouchMovement.pinchDistanceDelta) > 0f)
             {
-                scale = DetectTouchMovement.pinchDistanceDelta;
+                pinchDelta = DetectTouchMovement.pinchDistanceDelta;
             }
 
             if (Mathf.Abs(DetectTouchMovement.turnAngleDelta) > 0f)
@@ -339,7 +339,7 @@ namespace CALLAVEL
             m_ARController.rotation = rotation;
 
             // Assign clamped scale to AR controller
-            float clampedScale = System.Math.Min(System.Math.Max(m_ARController.scale - (scale * 0.5f), 100f), 200f);
+            float clampedScale = System.Math.Min(System.Math.Max(m_ARController.scale - (pinchDelta * 0.5f), 100f), 200f);
             m_ARController.scale = clampedScale;
         }
 
@@ -350,10 +350,10 @@ namespace CALLAVEL
         void Rotate()
         {
             Touch touchZero = Input.GetTouch(0);
-            float rotationDifference = (touchZero.position.x - touchZero.deltaPosition.x);
+            float previousX = (touchZero.position.x - touchZero.deltaPosition.x);
             if (touchZero.phase == TouchPhase.Moved)
             {
-                float rotation = m_ARController.rotation.y - (rotationDifference * 0.5f);
+                float rotation = m_ARController.rotation.y - (previousX * 0.5f);
                 m_ARController.rotation = Quaternion.AngleAxis(rotation, Vector3.up);
             }
         }
