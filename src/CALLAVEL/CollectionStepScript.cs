@@ -86,12 +86,12 @@ namespace CALLAVEL
         public void HideUIElement(string uiElement)
         {
             // The child is found by name, and a missing child or AppearingElement throws.
-            gameObject.transform.Find(uiElement).gameObject.GetComponent<AppearingElement>().Disappear(false, 0 ,0);
+            transform.Find(uiElement).GetComponent<AppearingElement>().Disappear(false, 0 ,0);
         }
 
         public void ShowUIElement(string uiElement)
         {
-            gameObject.transform.Find(uiElement).gameObject.GetComponent<AppearingElement>().Appear(true, 0, 0);
+            transform.Find(uiElement).GetComponent<AppearingElement>().Appear(true, 0, 0);
         }
     }
 }

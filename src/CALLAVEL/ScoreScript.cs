@@ -13,7 +13,7 @@ namespace CALLAVEL
 
         public Text percentageText;
         public RectTransform progressBar;
-        public CALLAVEL.CompletedLayerScript completedLayerScript;
+        public CompletedLayerScript completedLayerScript;
 
         private int _collectionStepsCompleted;
         public int CollectionStepsCompleted
@@ -28,8 +28,8 @@ namespace CALLAVEL
             }
         }
 
-        private Dictionary<CALLAVEL.StoryStep, bool> _storyStepsDictionary;
-        public Dictionary<CALLAVEL.StoryStep, bool> StoryStepsDictionary
+        private Dictionary<StoryStep, bool> _storyStepsDictionary;
+        public Dictionary<StoryStep, bool> StoryStepsDictionary
         {
             get
             {
@@ -63,23 +63,23 @@ namespace CALLAVEL
             int newScore = 0;
             if (StoryStepsDictionary != null)
             {
-                if (StoryStepsDictionary[CALLAVEL.StoryStep.Step1])
+                if (StoryStepsDictionary[StoryStep.Step1])
                 {
                     newScore += 15;
                 }
-                if (StoryStepsDictionary[CALLAVEL.StoryStep.Step2])
+                if (StoryStepsDictionary[StoryStep.Step2])
                 {
                     newScore += 15;
                 }
-                if (StoryStepsDictionary[CALLAVEL.StoryStep.Step3])
+                if (StoryStepsDictionary[StoryStep.Step3])
                 {
                     newScore += 15;
                 }
-                if (StoryStepsDictionary[CALLAVEL.StoryStep.Step4])
+                if (StoryStepsDictionary[StoryStep.Step4])
                 {
                     newScore += 15;
                 }
-                if (StoryStepsDictionary[CALLAVEL.StoryStep.Step5])
+                if (StoryStepsDictionary[StoryStep.Step5])
                 {
                     newScore += 20;
                 }
@@ -126,8 +126,8 @@ namespace CALLAVEL
         /// </summary>
         private void InitStoryStepsDictionary()
         {
-            _storyStepsDictionary = new Dictionary<CALLAVEL.StoryStep, bool>();
-            foreach (CALLAVEL.StoryStep step in System.Enum.GetValues(typeof(CALLAVEL.StoryStep)))
+            _storyStepsDictionary = new Dictionary<StoryStep, bool>();
+            foreach (StoryStep step in System.Enum.GetValues(typeof(StoryStep)))
             {
                 _storyStepsDictionary.Add(step, false);
             }

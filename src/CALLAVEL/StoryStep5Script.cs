@@ -28,8 +28,7 @@ namespace CALLAVEL
 
             // Only the canoe welcome screen reacts to activation. On any other screen this just
             // hides markers and the activate button.
-            StoryStepsScreen screen = storyStepsManager.CurrentScreen;
-            switch (screen)
+            switch (storyStepsManager.CurrentScreen)
             {
                 case StoryStepsScreen.Step5_CanoeWelcomeScreen:
                     ShowCanoeStartScreen();
@@ -94,9 +93,9 @@ namespace CALLAVEL
         {
             // With all eight items collected, the result screen is skipped and the step ends at
             // once.
-            bool completedAllPostersInzamlen = GameObject.Find("YourCollection").GetComponent<YourCollectionScript>().CollectionCount == 8;
+            bool hasCollectedAllItems = GameObject.Find("YourCollection").GetComponent<YourCollectionScript>().CollectionCount == 8;
 
-            if (completedAllPostersInzamlen)
+            if (hasCollectedAllItems)
             {
                 FinishCanoeGame();
             }
@@ -147,11 +146,11 @@ namespace CALLAVEL
         void ICanoeAnimationDelegate.CanoeScoreChanged(bool[] flagsPickedArray)
         {
             // Example: flags {true, false, true} give "2/3".
-            scoreText.text = flagsPickedArray.ToList().Count(f => f == true) + "/" + flagsPickedArray.Count();
+            scoreText.text = flagsPickedArray.Count(f => f) + "/" + flagsPickedArray.Length;
 
             // dots must have at least as many entries as flagsPickedArray. Each dot shows or hides
             // to match one flag.
-            for (int i = 0; i < flagsPickedArray.Count(); i++)
+            for (int i = 0; i < flagsPickedArray.Length; i++)
             {
                 dots[i].gameObject.SetActive(flagsPickedArray[i]);
             }

@@ -30,8 +30,8 @@ namespace CALLAVEL
         {
             // The all-completed screen needs all eight items. Any lower count gets the ordinary
             // finished screen.
-            bool completedAllPostersInzamlen = GameObject.Find("YourCollection").GetComponent<YourCollectionScript>().CollectionCount == 8;
-            if (completedAllPostersInzamlen)
+            bool hasCollectedAllItems = GameObject.Find("YourCollection").GetComponent<YourCollectionScript>().CollectionCount == 8;
+            if (hasCollectedAllItems)
             {
                 ShowAllCompletedScreen();
             }

@@ -84,7 +84,7 @@ namespace CALLAVEL
         public void ShowMarkersOfStepAndScreen(string step, string screen)
         {
             // Markers sit under "Markers/<step>/<screen>". This step is passed to the marker.
-            GameObject.Find("Markers").gameObject.transform.Find(step).gameObject.transform.Find(screen).gameObject.GetComponent<MarkerScript>().Show(this);
+            GameObject.Find("Markers").transform.Find(step).Find(screen).GetComponent<MarkerScript>().Show(this);
         }
 
         public void HideAllMarkers()
@@ -100,12 +100,12 @@ namespace CALLAVEL
 
         public void HideUIElementForScreen(string screen, string uiElement)
         {
-            gameObject.transform.Find(screen).gameObject.transform.Find(uiElement).gameObject.GetComponent<AppearingElement>().Disappear(false, 0f, 0f);
+            transform.Find(screen).Find(uiElement).GetComponent<AppearingElement>().Disappear(false, 0f, 0f);
         }
 
         public void ShowUIElementForScreen(string screen, string uiElement)
         {
-            gameObject.transform.Find(screen).gameObject.transform.Find(uiElement).gameObject.GetComponent<AppearingElement>().Appear(true, 0f, 0f);
+            transform.Find(screen).Find(uiElement).GetComponent<AppearingElement>().Appear(true, 0f, 0f);
         }
 
         protected void ChangeToScreen(StoryStepsScreen newScreen)
@@ -116,8 +116,8 @@ namespace CALLAVEL
 
             // The part after the underscore names a child of this step. Example:
             // Step6_FinishedScreen activates "FinishedScreen".
-            string[] screenAndPart = newScreen.ToString().Split('_');
-            gameObject.transform.Find(screenAndPart[1]).gameObject.SetActive(true);
+            string[] stepAndScreen = newScreen.ToString().Split('_');
+            gameObject.transform.Find(stepAndScreen[1]).gameObject.SetActive(true);
 
             storyStepsManager.HideActivateButton();
             storyStepsManager.HideGetItButton();

@@ -30,15 +30,15 @@ namespace CALLAVEL
         public void ButtonActivateClicked(BaseEventData baseEventData)
         {
             // Example: Step5_CanoeWelcomeScreen resolves to the "Step5" child of "Steps".
-            string[] screenAndPart = CurrentScreen.ToString().Split('_');
-            GameObject.Find("Steps").transform.Find(screenAndPart[0]).GetComponent<StoryStepScript>().DoActionToActivate();
+            string[] stepAndScreen = CurrentScreen.ToString().Split('_');
+            GameObject.Find("Steps").transform.Find(stepAndScreen[0]).GetComponent<StoryStepScript>().DoActionToActivate();
         }
 
         public void ButtonGetItClicked(BaseEventData baseEventData)
         {
-            string[] screenAndPart = CurrentScreen.ToString().Split('_');
+            string[] stepAndScreen = CurrentScreen.ToString().Split('_');
             // Same lookup as the activate button, but it calls DoActionToFinish instead.
-            GameObject.Find("Steps").transform.Find(screenAndPart[0]).GetComponent<StoryStepScript>().DoActionToFinish();
+            GameObject.Find("Steps").transform.Find(stepAndScreen[0]).GetComponent<StoryStepScript>().DoActionToFinish();
         }
 
         public void ShowActivateButton()
@@ -72,11 +72,11 @@ namespace CALLAVEL
 
         public void ShowSpecialButton()
         {
-            string[] screenAndPart = CurrentScreen.ToString().Split('_');
+            string[] stepAndScreen = CurrentScreen.ToString().Split('_');
 
             // Each special button is tied to the step before its number: Tutorial shows button 1,
             // Step1 shows button 2, and so on. Any other step shows none.
-            switch (screenAndPart[0])
+            switch (stepAndScreen[0])
             {
                 case "Tutorial":
                     buttonSpecialStep1.Appear(true, 0f, 0f);

@@ -37,8 +37,7 @@ namespace CALLAVEL
 
             // Screens advance one at a time. A screen not listed here leaves the tutorial where it
             // is.
-            StoryStepsScreen screen = storyStepsManager.CurrentScreen;
-            switch (screen)
+            switch (storyStepsManager.CurrentScreen)
             {
                 case StoryStepsScreen.Tutorial_FirstScreen:
                     ShowSecondScreen();

@@ -48,7 +48,7 @@ namespace CALLAVEL
         {
             // Recomputed from the steps each time, so the count can drop as well as rise, and
             // every call reruns the Finished check.
-            CollectionCount = steps.ToList().Count(s => s.IsCollected);
+            CollectionCount = steps.Count(s => s.IsCollected);
         }
 
         public void Close()
