@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Routes Lean Touch events to dragging, turning and scaling the registered main object, and to
-/// taps on interactive objects. Moving, turning and scaling run only in the Experience state once a
+/// taps on interactive objects. Moving, turning and scaling run only in the Customizing state once a
 /// plane is detected.
 /// </summary>
 public class InputManager : ToolboxRegistrable
@@ -158,11 +158,11 @@ public class InputManager : ToolboxRegistrable
 
     private void TapInteractable(LeanFinger finger)
     {
-        Ray newRay = finger.GetRay();
+        Ray ray = finger.GetRay();
 
         // No layer mask here, so the nearest collider of any layer takes the tap and hides
         // interactables behind it. The double tap uses tapLayerMask.
-        if (Physics.Raycast(newRay, out RaycastHit hit, maxInteractiondistance))
+        if (Physics.Raycast(ray, out RaycastHit hit, maxInteractiondistance))
         {
             if (hit.collider.gameObject.GetComponent<ARInteractiveObject>() != null)
             {
@@ -181,8 +181,8 @@ public class InputManager : ToolboxRegistrable
 
     private void DoubleTapInteractable(LeanFinger finger)
     {
-        Ray newRay = finger.GetRay();
-        if (Physics.Raycast(newRay, out RaycastHit hit, maxInteractiondistance, tapLayerMask))
+        Ray ray = finger.GetRay();
+        if (Physics.Raycast(ray, out RaycastHit hit, maxInteractiondistance, tapLayerMask))
         {
             if (hit.collider.gameObject.GetComponent<ARInteractiveObject>() != null)
             {
@@ -220,8 +220,7 @@ public class InputManager : ToolboxRegistrable
             }
             if (planeIsCreated)
             {
-                float dist = 0;
-                if (mainPlane.Raycast(finger.GetRay(), out dist))
+                if (mainPlane.Raycast(finger.GetRay(), out float dist))
                 {
                     // Keeps the grab point so the pivot doesn't jump under the finger. A hit at
                     // (1,0,2) on an object at (0.5,0,2) gives offset (0.5,0,0); dragging to
@@ -241,10 +240,9 @@ public class InputManager : ToolboxRegistrable
             planeIsCreated = true;
         } else
         {
-            float dist = 0;
             // Raycast is false when the ray is parallel to the plane or points away from it; the
             // object then stays where it is.
-            if (mainPlane.Raycast(finger.GetRay(), out dist))
+            if (mainPlane.Raycast(finger.GetRay(), out float dist))
             {
                 unclampedPosition = finger.GetRay().GetPoint(dist) - offset;
                 // Each axis is clamped on its own, so the limit is a box of side 2 *

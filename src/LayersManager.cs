@@ -178,15 +178,15 @@ public class LayersManager : ToolboxRegistrable
         return areAllTogglesOff;
     }
 
-    public void CheckLayers(bool isTrue)
+    public void CheckLayers(bool isOn)
     {
-        // The hidden layer is hidden on every call. With isTrue false, that is all this method
+        // The hidden layer is hidden on every call. With isOn false, that is all this method
         // does.
         HideHiddenLayer();
 
-        Debug.Log("CheckLayers " + isTrue);
+        Debug.Log("CheckLayers " + isOn);
 
-        if (isTrue)
+        if (isOn)
         {
             for (int i = 0; i < toggles.Length; i++)
             {
@@ -252,9 +252,9 @@ public class LayersManager : ToolboxRegistrable
         }
     }
 
-    public void ToggleHiddenLayer(bool isTrue)
+    public void ToggleHiddenLayer(bool isOn)
     {
-        if (isTrue)
+        if (isOn)
         {
             ShowHiddenLayer();
         }

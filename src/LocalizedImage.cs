@@ -19,8 +19,8 @@ public class LocalizedImage : MonoBehaviour {
 
         // A language not in Locales gives -1, which is clamped to 0, so the first sprite is the
         // fallback. Images and Locales must be in the same order.
-        var locaIndex = Math.Max(Array.IndexOf(Locales, CALLAVEL.LocalizationManager.instance.GetSystemLanguage()), 0);
+        var localeIndex = Math.Max(Array.IndexOf(Locales, CALLAVEL.LocalizationManager.instance.GetSystemLanguage()), 0);
 
-        GetComponent<Image>().sprite = Images[locaIndex];
+        GetComponent<Image>().sprite = Images[localeIndex];
     }
 }
